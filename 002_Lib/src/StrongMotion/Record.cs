@@ -1,4 +1,4 @@
-using Analysis;
+using StrongMotion.Analysis;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
