@@ -1234,7 +1234,7 @@ namespace StrongMotion
         {
             string extension = Path.GetExtension(filename);
             string directory = Path.GetDirectoryName(filename);
-            if (!directory.EndsWith("\\")) { directory += "\\"; }
+            if (!directory.EndsWith(Path.DirectorySeparatorChar.ToString())) { directory += Path.DirectorySeparatorChar; }
             string fn = Path.GetFileNameWithoutExtension(filename);
             string[] parts = fn.Split('_');
             if (parts.Length != 4)
@@ -1311,7 +1311,7 @@ namespace StrongMotion
             string directory = Path.GetDirectoryName(filename);
             string fn = Path.GetFileNameWithoutExtension(filename);
             string[] fes = null;
-            if (!directory.EndsWith("\\")) { directory += "\\"; }
+            if (!directory.EndsWith(Path.DirectorySeparatorChar.ToString())) { directory += Path.DirectorySeparatorChar; }
             string fename = directory + fn;
             string[] exts = new string[] { ".NS", ".EW", ".UD" };
             int nch = 0;
@@ -2341,7 +2341,7 @@ namespace StrongMotion
         {
             string extension = Path.GetExtension(filename);
             string directory = Path.GetDirectoryName(filename);
-            if (!directory.EndsWith("\\")) { directory += "\\"; }
+            if (!directory.EndsWith(Path.DirectorySeparatorChar.ToString())) { directory += Path.DirectorySeparatorChar; }
             string fn = Path.GetFileNameWithoutExtension(filename);
             string[] parts = fn.Split('.');
             if (parts.Length != 7)
