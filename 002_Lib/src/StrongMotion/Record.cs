@@ -35,7 +35,7 @@ namespace StrongMotion
         public FileTypes FileType { get; set; } // type of original data file
         public int MaxContFiles { get; set; } = 5;  // number of files to read continuous files
         public List<SourceFile> SourceFiles { get; set; }   // original date file list
-        public static DataFileOption FileOption { get; set; }   // option for text files
+        public static DataFileOption FileOption { get; set; } = new DataFileOption();   // option for text files
         public List<ChannelInfo> Channels { get; set; } // channel list
         public IntegSettings Integ { get; set; }// setting for integration
         public List<double> Intensities { get; set; }   // JMA seismic intensities of sensors
