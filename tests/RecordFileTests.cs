@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using StrongMotion;
 using Xunit;
@@ -7,6 +8,28 @@ using Record = StrongMotion.Record;
 
 namespace Tests
 {
+    public class TextFileTests
+    {
+        [Fact]
+        public void ReadDataFile_ReadsCsvWithDefaultFileOption()
+        {
+            string filename = Path.Combine(Path.GetTempPath(), "rec" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(filename, "acceleration of the first channel in cm/s/s\n1.5\n-2.5\n3.0\n");
+            try
+            {
+                Assert.Equal(Record.FileTypes.Csv, Record.CheckFileType(filename));
+                var rec = new Record();
+                rec.ReadDataFile(filename);
+                Assert.Equal(1, rec.ChannelCount);
+                Assert.Equal(new[] { 1.5, -2.5, 3.0, 0.0 }, rec.DataList["Acc"][0].Take(4));
+            }
+            finally
+            {
+                File.Delete(filename);
+            }
+        }
+    }
+
     public class KnetTests
     {
         // one K-NET channel file: the 17-line header, then 8 counts a line
