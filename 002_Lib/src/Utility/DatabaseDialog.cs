@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -48,7 +49,8 @@ namespace Utility
             this.textBoxConnection.Text = this.db.ConnectionString;
             this.textBoxTable.Text = this.db.TableName;
             this.dataGridViewItems.Rows.Clear();
-            foreach (var item in this.db.QueryItems)
+            // a copy: adding a row raises CellValueChanged, which writes QueryItems
+            foreach (var item in this.db.QueryItems.ToList())
             {
                 this.dataGridViewItems.Rows.Add(item.Key, item.Value);
             }
