@@ -486,7 +486,6 @@ namespace StrongMotion.Analysis
             double p11 = p01 - 2 * h / w * q1 - q2 / w2, p12 = p02 + q1;
             int n = acc.Length;
             double[] x = new double[n], v = new double[n], a = new double[n];
-            a[0] = 0;
             for (int i = 1; i < n; i++)
             {
                 x[i] = f11 * x[i - 1] + f12 * v[i - 1] - (p01 - p11) * acc[i - 1] - p11 * acc[i];
