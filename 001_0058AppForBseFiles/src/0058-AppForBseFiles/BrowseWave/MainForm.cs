@@ -719,11 +719,10 @@ namespace BrowseWave
                     {
                         switch (this.rec.FileType)
                         {
-                            case Record.FileTypes.BSE:
-                            case Record.FileTypes.K2:
-                            case Record.FileTypes.K2_:
-                            case Record.FileTypes.WIN:
-                            case Record.FileTypes.V2X:
+                            case Record.FileTypes.Evt:
+                            case Record.FileTypes.WinLs:
+                            case Record.FileTypes.WinKgc:
+                            case Record.FileTypes.Win32:
                                 cond = this.dbStationDetail.QueryItems["Identifier"] + "='" + this.rec.Station.Code.Replace("'", "''") + "'";
                                 dets = Query.InquireStationDetails(this.dbStationDetail, cond);
                                 break;
@@ -838,8 +837,7 @@ namespace BrowseWave
             switch (type)
             {
                 case Record.FileTypes.Unknown:
-                case Record.FileTypes.Txt:
-                case Record.FileTypes.PdfSmc:
+                case Record.FileTypes.Text:
                     this.isKnownFile = false;
                     this.toolStripMenuItemOpen.Enabled = false;
                     break;
@@ -1001,13 +999,10 @@ namespace BrowseWave
             }
             switch (this.rec.FileType)
             {
-                case Record.FileTypes.BSE:
-                case Record.FileTypes.K2:
-                case Record.FileTypes.K2_:
-                case Record.FileTypes.HR:
-                case Record.FileTypes.ASC:
-                case Record.FileTypes.WIN:
-                case Record.FileTypes.V2X:
+                case Record.FileTypes.Evt:
+                case Record.FileTypes.WinLs:
+                case Record.FileTypes.WinKgc:
+                case Record.FileTypes.Win32:
                     string[] sensors = this.rec.StationDetail.SensorPlaces.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
                     int dir = (dia + 90) % 360;
                     int place = 0;
@@ -1197,7 +1192,7 @@ namespace BrowseWave
 
         private void ExtraProcessForWelrotra()
         {
-            if (this.rec.FileType == Record.FileTypes.K2)
+            if (this.rec.FileType == Record.FileTypes.Evt)
             {
                 switch (this.rec.Station.Code)
                 {
