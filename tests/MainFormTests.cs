@@ -1,0 +1,223 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Text;
+using System.Windows.Forms;
+using BrowseWave;
+using ShellNamespace;
+using Xunit;
+
+namespace Tests
+{
+    // Drives MainForm's private handlers the way its controls call them.
+    // The options, database and settings folders are redirected to the test's own temp folder.
+    public class MainFormTests : IDisposable
+    {
+        private const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "bw-main-" + Guid.NewGuid().ToString("N"));
+        private readonly string oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly string oldData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+
+        public MainFormTests()
+        {
+            Directory.CreateDirectory(Path.Combine(this.dir, "records"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(this.dir, "config"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(this.dir, "data"));
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", this.oldConfig);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", this.oldData);
+            Directory.Delete(this.dir, true);
+        }
+
+        private static T Field<T>(MainForm form, string name)
+        {
+            return (T)typeof(MainForm).GetField(name, Priv).GetValue(form);
+        }
+
+        private static void Call(MainForm form, string name, params object[] args)
+        {
+            typeof(MainForm).GetMethod(name, Priv).Invoke(form, args);
+        }
+
+        // AC file as Record.ReadAcFile reads it: header, then per channel a header line and 8 values a line
+        private static string WriteAc(string path, int channels, int steps)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine(string.Format("2024/01/02 03:04:05{0,4}{1,4}{2,6} ST1: Test site", channels, 100, steps));
+            for (int ch = 0; ch < channels; ch++)
+            {
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0,-10}{1,10:0.000}{2,10}{3,10:0.000}{4,10:0.000e+0}{5}", "CH" + ch, 100.0, 25, 0.0, 1.0, "cm/s/s"));
+                for (int i = 0; i < steps; i++)
+                {
+                    sb.Append(string.Format(CultureInfo.InvariantCulture, "{0,10:0.000}", 100.0 * Math.Sin(2 * Math.PI * i / 100.0)));
+                    if (i == steps - 1 || (i + 1) % 8 == 0)
+                    {
+                        sb.AppendLine();
+                    }
+                }
+            }
+            File.WriteAllText(path, sb.ToString());
+            return path;
+        }
+
+        private static string Norm(string path)
+        {
+            return path.Length > 1 ? path.TrimEnd('/') : path;
+        }
+
+        // Shows the main window and selects the folder through its tree, node by node from the root
+        private static MainForm ShowInFolder(string folder)
+        {
+            MainForm form = new MainForm();
+            form.Show();
+            Application.DoEvents();
+            TreeView tree = Field<TreeView>(form, "explorerTreeView");
+            TreeNode node = tree.Nodes[0];
+            while (Norm(((ShellItem)node.Tag).Path) != folder)
+            {
+                node.Expand();
+                node = node.Nodes.Cast<TreeNode>().First(n =>
+                {
+                    string p = Norm(((ShellItem)n.Tag).Path);
+                    return folder == p || folder.StartsWith(p.TrimEnd('/') + "/");
+                });
+            }
+            tree.SelectedNode = node;
+            Application.DoEvents();
+            return form;
+        }
+
+        private static string[] Names(ListView list)
+        {
+            return list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+        }
+
+        [Fact]
+        public void OpeningAnAcFileFromTheFolderTreeDrawsItsChannelsAndFillsTheStatus()
+        {
+            string folder = Path.Combine(this.dir, "records");
+            string path = WriteAc(Path.Combine(folder, "TEST.ac"), 3, 1000);
+            File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a record");
+            using (MainForm form = ShowInFolder(folder))
+            {
+                ListView list = Field<ListView>(form, "listViewFiles");
+                Assert.Equal(new[] { "notes.txt", "TEST.ac" }, Names(list).OrderBy(n => n, StringComparer.Ordinal).ToArray());
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "TEST.ac").Selected = true;
+                Call(form, "ListViewFiles_SelectedIndexChanged", list, EventArgs.Empty);
+                Assert.True(Field<ToolStripMenuItem>(form, "toolStripMenuItemOpen").Enabled);
+                Call(form, "ToolStripMenuItemOpen_Click", list, EventArgs.Empty);
+
+                ResourceManager res = new ResourceManager("BrowseWave.Properties.Resources", typeof(MainForm).Assembly);
+                Assert.Equal(string.Format(res.GetString("StatusReadingDone"), path), Field<ToolStripStatusLabel>(form, "toolStripStatusLabelStatus").Text);
+                Assert.StartsWith("2024/01/02 03:04:05, 3ch, 100Hz, 1000steps", Field<ToolStripStatusLabel>(form, "toolStripStatusLabelRecord").Text);
+                Assert.True(Field<ToolStrip>(form, "toolStripView").Enabled);
+
+                // one pen colour per channel: red, blue and magenta lines on white
+                Bitmap img = (Bitmap)Field<PictureBox>(form, "pictureBox").Image;
+                bool red = false, blue = false, magenta = false;
+                for (int x = 0; x < img.Width; x += 1)
+                {
+                    for (int y = 0; y < img.Height; y += 1)
+                    {
+                        Color c = img.GetPixel(x, y);
+                        red |= c.R > 200 && c.G < 80 && c.B < 80;
+                        blue |= c.B > 200 && c.R < 80 && c.G < 80;
+                        magenta |= c.R > 200 && c.B > 200 && c.G < 80;
+                    }
+                }
+                Assert.True(red && blue && magenta, "channel lines drawn");
+
+                // View > Velocity, then File > Close
+                Call(form, "ToolStripMenuItemVel_Click", form, EventArgs.Empty);
+                Assert.True(Field<ToolStripButton>(form, "toolStripButtonVel").Checked);
+                Assert.False(Field<ToolStripButton>(form, "toolStripButtonAcc").Checked);
+                Call(form, "ToolStripMenuItemClose_Click", form, EventArgs.Empty);
+                Assert.Null(Field<PictureBox>(form, "pictureBox").Image);
+                Assert.False(Field<ToolStrip>(form, "toolStripView").Enabled);
+            }
+        }
+
+        [Fact]
+        public void ClickingAColumnSortsTheFileListAndClickingItAgainReverses()
+        {
+            string folder = Path.Combine(this.dir, "records");
+            string[] names = { "b.ac", "a.ac", "c.ac" };
+            int[] sizes = { 10, 300, 2000 };
+            for (int i = 0; i < names.Length; i++)
+            {
+                string p = Path.Combine(folder, names[i]);
+                File.WriteAllText(p, new string('x', sizes[i]));
+                File.SetLastWriteTime(p, new DateTime(2020, 1, 1).AddDays(-i));
+            }
+            using (MainForm form = ShowInFolder(folder))
+            {
+                ListView list = Field<ListView>(form, "listViewFiles");
+                Call(form, "ListViewFiles_ColumnClick", list, new ColumnClickEventArgs(2));
+                Assert.Equal(new[] { "b.ac", "a.ac", "c.ac" }, Names(list));
+                Call(form, "ListViewFiles_ColumnClick", list, new ColumnClickEventArgs(2));
+                Assert.Equal(new[] { "c.ac", "a.ac", "b.ac" }, Names(list));
+                Call(form, "ListViewFiles_ColumnClick", list, new ColumnClickEventArgs(1));
+                Assert.Equal(new[] { "c.ac", "a.ac", "b.ac" }, Names(list));
+                Call(form, "ListViewFiles_ColumnClick", list, new ColumnClickEventArgs(0));
+                Assert.Equal(new[] { "a.ac", "b.ac", "c.ac" }, Names(list));
+                Call(form, "ListViewFiles_ColumnClick", list, new ColumnClickEventArgs(0));
+                Assert.Equal(new[] { "c.ac", "b.ac", "a.ac" }, Names(list));
+            }
+        }
+
+        [Fact]
+        public void FileInfoComparerOrdersByNameDateAndSize()
+        {
+            string folder = Path.Combine(this.dir, "records");
+            ArrayList items = new ArrayList();
+            string[] names = { "B.ac", "a.ac", "c.ac" };
+            int[] sizes = { 10, 300, 2000 };
+            for (int i = 0; i < names.Length; i++)
+            {
+                FileInfo fi = new FileInfo(Path.Combine(folder, names[i]));
+                File.WriteAllText(fi.FullName, new string('x', sizes[i]));
+                fi.LastWriteTime = new DateTime(2020, 1, 1).AddDays(i % 2 == 0 ? i : -i);
+                items.Add(new ListViewItem(names[i]) { Tag = fi });
+            }
+            ListViewItemComparerFI cmp = new ListViewItemComparerFI();
+            Func<int, string> sorted = col =>
+            {
+                cmp.Column = col;
+                items.Sort(cmp);
+                return string.Join(" ", items.Cast<ListViewItem>().Select(i => i.Text));
+            };
+            Assert.Equal("B.ac a.ac c.ac", sorted(2));
+            Assert.Equal("c.ac a.ac B.ac", sorted(2));
+            Assert.Equal("a.ac B.ac c.ac", sorted(1));
+            Assert.Equal("a.ac B.ac c.ac", sorted(0));
+            Assert.Equal("c.ac B.ac a.ac", sorted(0));
+        }
+
+        [Fact]
+        public void OptionsSavedWithoutPathAreWhatTheMainWindowLoads()
+        {
+            // OptionDialog's Save button calls SaveToXmlFile(opts, null); MainForm_Load reads them back
+            Options opts = new Options { UsesFileFilter = true, FileFilter = @".*\.ns[12]?$" };
+            Options.SaveToXmlFile(opts, null);
+            Assert.True(File.Exists(Path.Combine(this.dir, "config", "BrowseWave", "Options.xml")));
+            using (MainForm form = new MainForm())
+            {
+                Call(form, "MainForm_Load", form, EventArgs.Empty);
+                ToolStripCheckBox check = Field<ToolStripCheckBox>(form, "toolStripCheckBoxFilter");
+                ToolStripComboBox combo = Field<ToolStripComboBox>(form, "toolStripComboBoxFilter");
+                Assert.True(check.Checked);
+                Assert.True(combo.Enabled);
+                Assert.Equal(@".*\.ns[12]?$", combo.Text);
+                Assert.True(combo.Items.Count > 1);
+            }
+        }
+    }
+}
