@@ -109,7 +109,7 @@ namespace Tests
             using (MainForm form = ShowInFolder(folder))
             {
                 ListView list = Field<ListView>(form, "listViewFiles");
-                Assert.Equal(new[] { "notes.txt", "TEST.ac" }, Names(list).OrderBy(n => n, StringComparer.Ordinal).ToArray());
+                Assert.Equal(new[] { "TEST.ac", "notes.txt" }, Names(list).OrderBy(n => n, StringComparer.Ordinal).ToArray());
                 list.Items.Cast<ListViewItem>().Single(i => i.Text == "TEST.ac").Selected = true;
                 Call(form, "ListViewFiles_SelectedIndexChanged", list, EventArgs.Empty);
                 Assert.True(Field<ToolStripMenuItem>(form, "toolStripMenuItemOpen").Enabled);
