@@ -12,6 +12,9 @@ using BrowseWave;
 using ShellNamespace;
 using Xunit;
 
+// MainFormTests redirect the process-wide settings folders: no test runs beside them.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     // Drives MainForm's private handlers the way its controls call them.
