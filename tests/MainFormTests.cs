@@ -148,6 +148,70 @@ namespace Tests
             }
         }
 
+        // Opens the AC file as OpenFile does after a file was selected, with the options given
+        private static StrongMotion.Record OpenWith(string path, Action<Options> set, Action<MainForm> prepare = null)
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                Options opts = new Options();
+                set(opts);
+                typeof(MainForm).GetField("opts", Priv).SetValue(form, opts);
+                typeof(MainForm).GetField("isKnownFile", Priv).SetValue(form, true);
+                prepare?.Invoke(form);
+                Call(form, "OpenFile", path);
+                return Field<StrongMotion.Record>(form, "rec");
+            }
+        }
+
+        [Fact]
+        public void OpenFileAppliesTheOptions()
+        {
+            string path = WriteAc(Path.Combine(this.dir, "records", "TEST.ac"), 3, 1000);
+            StrongMotion.Record rec = OpenWith(path, o => { o.RemovesOffset = true; o.TimeForOffset = 0.25; });
+            Assert.True(rec.DataList["Acc"][0][0] < -50 && rec.Channels[0].Offset < -50);
+            rec = OpenWith(path, o => { o.AppliesBandpassFilter = true; o.LowcutFreq = 5; o.HighcutFreq = 20; o.FilterOrder = 4; });
+            Assert.True(rec.DataList["Acc"][0].Skip(200).Take(600).Max(Math.Abs) < 5);
+            rec = OpenWith(path, o => { o.ResamplesWave = true; o.ResamplingFreq = 50; });
+            Assert.Equal(500, rec.StepCount);
+            Assert.Equal(50, rec.SampleFreq);
+            rec = OpenWith(path, o => { o.TrimsRecordTime = true; o.TrimStart = 2; o.TrimLength = 3; });
+            Assert.Equal(300, rec.StepCount);
+            rec = OpenWith(path, o => { o.MultipliesFactor = true; o.Multipliers = new double[] { 2, -1 }; });
+            Assert.Equal(new[] { 200.0, -100.0, 200.0 }, rec.DataList["Acc"].Select(a => Math.Round(a[25])));
+            rec = OpenWith(path, o => { o.TurnsDownChannels = true; o.TurnDownChannels = new[] { 1, 7 }; });
+            Assert.Equal(new[] { 100.0, 1.0, 100.0 }, rec.DataList["Acc"].Select(a => Math.Round(a[25], 3)));
+            DateTime start = new DateTime(2011, 3, 11, 14, 46, 18);
+            rec = OpenWith(path, o => { o.SpecifiesStationCode = true; o.StationCode = "XYZ"; o.ModifiesStartTime = true; o.StartTime = start; o.ContinuousFileCount = 3; });
+            Assert.Equal("XYZ", rec.Station.Code);
+            Assert.Equal(start, rec.StartTime);
+            Assert.Equal(3, rec.MaxContFiles);
+        }
+
+        [Fact]
+        public void AdminModeSetsAzimuthAndInstrumentOfTheStationFound()
+        {
+            string path = WriteAc(Path.Combine(this.dir, "records", "TEST.ac"), 3, 100);
+            string conn = "Driver=SQLite3;Database=" + Path.Combine(this.dir, "stations.db");
+            using (System.Data.Odbc.OdbcConnection c = new System.Data.Odbc.OdbcConnection(conn))
+            {
+                c.Open();
+                new System.Data.Odbc.OdbcCommand("CREATE TABLE sd (Code, Name, Latitude, Longitude, Identifier, SensorPlaces, ReferenceSensor, Azimuth, Insturument, NameJa)", c).ExecuteNonQuery();
+                new System.Data.Odbc.OdbcCommand("INSERT INTO sd VALUES ('ST1', 'Site', '35', '139', 'S1', '1F', '0', '010', 'K2', '')", c).ExecuteNonQuery();
+            }
+            Utility.Database db = StrongMotion.Query.Define("StationDetail");
+            db.RefersDatabase = true;
+            db.ConnectionString = conn;
+            db.TableName = "sd";
+            db.QueryItems["Code"] = "Code";
+            StrongMotion.Record rec = OpenWith(path, o => { o.IsAdminMode = true; o.SetsInstAzim = true; o.Azimuth = 45; o.Instrument = "SAMTAC"; },
+                form => typeof(MainForm).GetField("dbStationDetail", Priv).SetValue(form, db));
+            Assert.Equal("Site", rec.Station.Name);
+            Assert.Equal("045", rec.StationDetail.Azimuth);
+            Assert.Equal("SAMTAC", rec.StationDetail.Insturument);
+        }
+
         [Fact]
         public void ClickingAColumnSortsTheFileListAndClickingItAgainReverses()
         {

@@ -756,6 +756,7 @@ namespace BrowseWave
                         if (this.opts.SetsInstAzim)
                         {
                             this.rec.StationDetail.Azimuth = this.opts.Azimuth.ToString("000");
+                            this.rec.StationDetail.Insturument = this.opts.Instrument;
                         }
                         this.MakeChannelLabels();
                     }
@@ -1036,6 +1037,7 @@ namespace BrowseWave
             {
                 this.rec = new Record();
                 this.rec.Integ = this.integ;
+                this.rec.MaxContFiles = this.opts.ContinuousFileCount;
                 this.Cursor = Cursors.WaitCursor;
                 this.SwitchToolStripStatus(false);
                 this.ShowStatusMessage(string.Format(Properties.Resources.StatusReadingFromFile, filename));
