@@ -241,8 +241,9 @@ namespace GraphTool
         // Drawn and measured in device pixels, since libgdiplus (Mono) ignores the millimetre PageUnit for text.
         private static SizeF DrawText(Graphics g, string s, float x, float y, StringAlignment h, StringAlignment v, float angle, bool draws)
         {
-            float kx = g.DpiX / 25.4f;
-            float ky = g.DpiY / 25.4f;
+            // libgdiplus gives the Graphics of a metafile no resolution: take the screen's 96 dpi
+            float kx = (g.DpiX > 0 ? g.DpiX : 96) / 25.4f;
+            float ky = (g.DpiY > 0 ? g.DpiY : 96) / 25.4f;
             SizeF size;
             GraphicsState state = g.Save();
             g.PageUnit = GraphicsUnit.Pixel;
