@@ -7,10 +7,10 @@ using ShellNamespace;
 namespace BrowseWave
 {
     /// <summary>
-    /// Sorts ListView items holding a ShellItem in their Tag by name (column 0), date (1) or size (2).
+    /// Sorts ListView items by the name (column 0), date (1) or size (2) of the file in their Tag.
     /// Setting the same column again reverses the order.
     /// </summary>
-    public class ListViewItemComparerSI : IComparer
+    public abstract class ListViewItemComparer : IComparer
     {
         private int column;
         private int order = 1;
@@ -27,62 +27,52 @@ namespace BrowseWave
 
         public int Compare(object x, object y)
         {
-            ShellItem a = (ShellItem)((ListViewItem)x).Tag;
-            ShellItem b = (ShellItem)((ListViewItem)y).Tag;
+            object a = ((ListViewItem)x).Tag;
+            object b = ((ListViewItem)y).Tag;
             int result;
             switch (this.column)
             {
                 case 1:
-                    result = a.LastWriteTime.CompareTo(b.LastWriteTime);
+                    result = this.DateOf(a).CompareTo(this.DateOf(b));
                     break;
                 case 2:
-                    result = a.FileSize.CompareTo(b.FileSize);
+                    result = this.SizeOf(a).CompareTo(this.SizeOf(b));
                     break;
                 default:
-                    result = string.Compare(a.FileName, b.FileName, StringComparison.OrdinalIgnoreCase);
+                    result = string.Compare(this.NameOf(a), this.NameOf(b), StringComparison.OrdinalIgnoreCase);
                     break;
             }
             return result * this.order;
         }
+
+        protected abstract string NameOf(object tag);
+
+        protected abstract DateTime DateOf(object tag);
+
+        protected abstract long SizeOf(object tag);
     }
 
     /// <summary>
-    /// Sorts ListView items holding a FileInfo in their Tag by name (column 0), date (1) or size (2).
-    /// Setting the same column again reverses the order.
+    /// Sorts ListView items holding a ShellItem in their Tag.
     /// </summary>
-    public class ListViewItemComparerFI : IComparer
+    public class ListViewItemComparerSI : ListViewItemComparer
     {
-        private int column;
-        private int order = 1;
+        protected override string NameOf(object tag) => ((ShellItem)tag).FileName;
 
-        public int Column
-        {
-            get { return this.column; }
-            set
-            {
-                this.order = value == this.column ? -this.order : 1;
-                this.column = value;
-            }
-        }
+        protected override DateTime DateOf(object tag) => ((ShellItem)tag).LastWriteTime;
 
-        public int Compare(object x, object y)
-        {
-            FileInfo a = (FileInfo)((ListViewItem)x).Tag;
-            FileInfo b = (FileInfo)((ListViewItem)y).Tag;
-            int result;
-            switch (this.column)
-            {
-                case 1:
-                    result = a.LastWriteTime.CompareTo(b.LastWriteTime);
-                    break;
-                case 2:
-                    result = a.Length.CompareTo(b.Length);
-                    break;
-                default:
-                    result = string.Compare(a.Name, b.Name, StringComparison.OrdinalIgnoreCase);
-                    break;
-            }
-            return result * this.order;
-        }
+        protected override long SizeOf(object tag) => ((ShellItem)tag).FileSize;
+    }
+
+    /// <summary>
+    /// Sorts ListView items holding a FileInfo in their Tag.
+    /// </summary>
+    public class ListViewItemComparerFI : ListViewItemComparer
+    {
+        protected override string NameOf(object tag) => ((FileInfo)tag).Name;
+
+        protected override DateTime DateOf(object tag) => ((FileInfo)tag).LastWriteTime;
+
+        protected override long SizeOf(object tag) => ((FileInfo)tag).Length;
     }
 }
