@@ -28,6 +28,27 @@ namespace Tests
                 File.Delete(filename);
             }
         }
+
+        [Fact]
+        public void CheckFileType_ShortFilesAreTypedWithoutReadingPastTheirEnd()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "short" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "readme.txt"), "records of the 2024 event\n");
+                File.WriteAllBytes(Path.Combine(folder, "empty"), new byte[0]);
+                File.WriteAllBytes(Path.Combine(folder, "x.ac"), new byte[] { 0x31, 0x32, 0x0 });
+                Assert.Equal(26, new FileInfo(Path.Combine(folder, "readme.txt")).Length);
+                Assert.Equal(Record.FileTypes.Text, Record.CheckFileType(Path.Combine(folder, "readme.txt")));
+                Assert.Contains(Record.CheckFileType(Path.Combine(folder, "empty")), new[] { Record.FileTypes.Text, Record.FileTypes.Unknown });
+                Assert.Contains(Record.CheckFileType(Path.Combine(folder, "x.ac")), new[] { Record.FileTypes.Text, Record.FileTypes.Unknown });
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 
     public class KnetTests

@@ -242,6 +242,8 @@ namespace StrongMotion
             {
                 hd = br.ReadBytes(1024);
             }
+            int hdLength = hd.Length;
+            Array.Resize(ref hd, 1024);
 
             if (ByteToString(hd, 0, 39).ToUpper() == "STRONG GROUND MOTION RECORDS OF TURKIYE")
             {
@@ -344,7 +346,7 @@ namespace StrongMotion
                 if (Regex.IsMatch(ex, @"\.\d{2}")) { return Record.FileTypes.WinLs; }
                 return Record.FileTypes.Mdu2c;
             }
-            for (int i = 0; i < hd.Length; i++)
+            for (int i = 0; i < hdLength; i++)
             {
                 if (hd[i] == 0x0) { return Record.FileTypes.Unknown; }
             }
