@@ -49,6 +49,29 @@ namespace Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void Digest_OfOneChannelCsvRecordGivesItsPeakAndNoIntensity()
+        {
+            string filename = Path.Combine(Path.GetTempPath(), "rec" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllText(filename, "acc\n" + string.Join("\n", Enumerable.Range(0, 2000).Select(i => i == 700 ? "-12.5" : "1.0")) + "\n");
+            try
+            {
+                // as MainForm.OpenFile does
+                var rec = new Record { Integ = new IntegSettings() };
+                rec.ReadDataFile(filename);
+                rec.CalcIntensity();
+                rec.IntegrateAcc();
+                var digest = new Digest(rec);
+                Assert.Equal(1, digest.ChannelCount);
+                Assert.Equal(12.5, digest.PeakAcc);
+                Assert.Equal(0.0, digest.Intensity);
+            }
+            finally
+            {
+                File.Delete(filename);
+            }
+        }
     }
 
     public class KnetTests

@@ -100,7 +100,7 @@ namespace Tests
 
             var two = MakeRecord(100, new[] { "X", "Y" }, Sine(500, 0.01, 100, 1), new double[500]);
             two.CalcIntensity();
-            Assert.Null(two.Intensities);   // fewer than three channels: no sensor
+            Assert.Empty(two.Intensities);   // fewer than three channels: no sensor
         }
 
         [Theory]

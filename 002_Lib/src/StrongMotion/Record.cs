@@ -38,7 +38,7 @@ namespace StrongMotion
         public static DataFileOption FileOption { get; set; } = new DataFileOption();   // option for text files
         public List<ChannelInfo> Channels { get; set; } // channel list
         public IntegSettings Integ { get; set; }// setting for integration
-        public List<double> Intensities { get; set; }   // JMA seismic intensities of sensors
+        public List<double> Intensities { get; set; } = new List<double>();   // JMA seismic intensities of sensors
         public int ChannelCount { get; set; }   // number of channels
         public double SampleFreq { get; set; }   // sampling frequency
         public string Instrument { get; set; } = "";   // name of instrument
