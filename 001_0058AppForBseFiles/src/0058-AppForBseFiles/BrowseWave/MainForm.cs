@@ -684,6 +684,7 @@ namespace BrowseWave
                 if (this.dbEvent != null && this.dbEvent.RefersDatabase)
                 {
                     List<Event> events = Query.InquireEvents(this.dbEvent, this.rec.StartTime);
+                    int selNum = 0;
                     if (events.Count > 1)
                     {
                         using (ItemSelector sel = new ItemSelector())
@@ -694,11 +695,12 @@ namespace BrowseWave
                             {
                                 itemLabels.Add(ev1.ToString());
                             }
+                            selNum = sel.ShowDialog(itemLabels);
                         }
                     }
                     if (events.Count > 0)
                     {
-                        this.rec.Event = events[0];
+                        this.rec.Event = events[selNum];
                         this.rec.Event.HasInfo = true;
                     }
                 }
