@@ -74,6 +74,83 @@ namespace Tests
         }
     }
 
+    // SMC, CDMG V1 and IMV CSV records, each written as its reader lays the file out
+    public class FixedFormTextTests
+    {
+        private static Record Read(string ext, string text)
+        {
+            string filename = Path.Combine(Path.GetTempPath(), "rec" + Guid.NewGuid().ToString("N") + ext);
+            File.WriteAllText(filename, text, Encoding.ASCII);
+            try
+            {
+                var rec = new Record();
+                rec.ReadDataFile(filename);
+                return rec;
+            }
+            finally
+            {
+                File.Delete(filename);
+            }
+        }
+
+        private static string Fields(int width, int perLine, double[] values)
+        {
+            var sb = new StringBuilder();
+            for (int i = 0; i < values.Length; i++)
+            {
+                sb.Append(values[i].ToString().PadLeft(width));
+                if (i == values.Length - 1 || (i + 1) % perLine == 0) { sb.Append('\n'); }
+            }
+            return sb.ToString();
+        }
+
+        [Fact]
+        public void ReadDataFile_SmcStartOnTheLastDayOfTheYearFromItsDayOfYear()
+        {
+            double[] ints = new double[48];
+            ints[1] = 2024; ints[2] = 366; ints[3] = 12; ints[4] = 30; ints[16] = 16;
+            double[] reals = new double[50];
+            reals[1] = 100; reals[5] = 6.5;
+            string text = "2 CORRECTED ACCELEROGRAM\n\nST01\n     2024  12  31    1230 Test epicenter\n\n"
+                + "STATION:  " + "Test site".PadRight(42) + "NS    \n\n\n\n\n\n"
+                + Fields(10, 8, ints) + Fields(15, 5, reals) + Fields(10, 8, Enumerable.Range(1, 16).Select(i => (double)i).ToArray());
+            Record rec = Read(".smc", text);
+            Assert.Equal(new DateTime(2024, 12, 31, 12, 30, 0), rec.StartTime);
+            Assert.Equal(16.0, rec.DataList["Acc"][0][15]);
+        }
+
+        [Fact]
+        public void ReadDataFile_V1ReadsEverySampleOfFivePairsALine()
+        {
+            var sb = new StringBuilder("UNCORRECTED ACCELEROGRAM DATA\n\n\n\n");
+            sb.Append("STATION NO. 12345   34.000N  118.000W\nTest site\nCHANNEL  360 DEG\n\n\n\n");
+            sb.Append("ACCEL DATA:       1000 POINTS\nCM/S/S\n\n");
+            sb.Append(Fields(5, 16, new double[100]));
+            double[] head2 = new double[50];
+            head2[12] = 10;
+            sb.Append(Fields(10, 8, head2));
+            sb.Append(Fields(7, 10, Enumerable.Range(0, 2000).Select(i => i % 2 == 0 ? i / 2 * 0.01 : (i + 1) / 2).ToArray()));
+            sb.Append("/&\n");
+            Record rec = Read(".v1", sb.ToString());
+            Assert.Equal(1000, rec.StepCount);
+            Assert.Equal(996.0, rec.DataList["Acc"][0][995]);
+            Assert.Equal(1000.0, rec.DataList["Acc"][0][999]);
+        }
+
+        [Fact]
+        public void ReadDataFile_ImvCsvStartingWithinASecondBeginsAtTheNextWholeSecond()
+        {
+            var sb = new StringBuilder("Num_of_Ch,3\nDataPointCount,200\nSamplingFreq,100Hz\nStartTime,2024/01/31,12:30:00.30\n");
+            sb.Append(string.Concat(Enumerable.Repeat("Memo,\n", 14)));
+            sb.Append(string.Concat(Enumerable.Range(0, 200).Select(i => string.Format("{0},{0},{1},{2}\n", i, -i, 2 * i))));
+            Record rec = Read(".imvfw", sb.ToString());
+            Assert.Equal(130, rec.StepCount);
+            Assert.Equal(new DateTime(2024, 1, 31, 12, 30, 1), rec.StartTime);
+            Assert.Equal(70.0, rec.DataList["Acc"][0][0]);
+            Assert.Equal(-199.0, rec.DataList["Acc"][1][129]);
+        }
+    }
+
     public class KnetTests
     {
         // one K-NET channel file: the 17-line header, then 8 counts a line

@@ -1105,7 +1105,7 @@ namespace StrongMotion
             }
             for (int i = 0; i < 12; i++)
             {
-                if (days < mdays[i])
+                if (days <= mdays[i])
                 {
                     return new int[] { i + 1, days };
                 }
@@ -1776,7 +1776,7 @@ namespace StrongMotion
                 int nn = 7;
 
                 int j2;
-                for (j2 = ip + (stepsOfChannels[ich] - 1) / nnc * 2 + 1; ip < j2; ip++)
+                for (j2 = ip + (stepsOfChannels[ich] - 1) * 2 / nnc + 1; ip < j2; ip++)
                 {
                     for (int k = 0; k < nnc; k++)
                     {
@@ -2264,6 +2264,7 @@ namespace StrongMotion
             }
             ms = (ms > 0) ? (int)SampleFreq - ms : 0;
             nst -= ms;
+            StartTime = StartTime.AddSeconds(ms > 0 ? 1 : 0);
             try
             {
                 DataList["Acc"] = new List<double[]>();
@@ -2275,9 +2276,9 @@ namespace StrongMotion
                 }
                 int iskip = 1;
                 int nitem = nch + iskip;
-                for (int ist = ms; ist < nst; ist++)
+                for (int ist = 0; ist < nst; ist++)
                 {
-                    var ss = lines[ist + 18].Split(spliter);
+                    var ss = lines[ist + ms + 18].Split(spliter);
                     if (ss.Length >= nitem)
                     {
                         for (int ich = iskip; ich < nitem; ich++)
@@ -2287,7 +2288,7 @@ namespace StrongMotion
                     }
                     else
                     {
-                        string str = string.Format("Error in reading data line ({0})", lines[ist + 18]);
+                        string str = string.Format("Error in reading data line ({0})", lines[ist + ms + 18]);
                         throw new Exception("ReadImvCsvFile: " + str);
                     }
                 }
