@@ -269,6 +269,68 @@ namespace Tests
         }
 
         [Fact]
+        public void FilterEnteredNarrowsTheFileListAndABadPatternIsReported()
+        {
+            string folder = Path.Combine(this.dir, "records");
+            WriteAc(Path.Combine(folder, "TEST.ac"), 1, 10);
+            File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a record");
+            using (MainForm form = ShowInFolder(folder))
+            {
+                ListView list = Field<ListView>(form, "listViewFiles");
+                ToolStripComboBox combo = Field<ToolStripComboBox>(form, "toolStripComboBoxFilter");
+                Field<ToolStripCheckBox>(form, "toolStripCheckBoxFilter").Checked = true;
+                combo.Text = @"\.ac$";
+                Call(form, "ToolStripComboBoxFilter_KeyDown", combo, new KeyEventArgs(Keys.Return));
+                Assert.Equal(new[] { "TEST.ac" }, Names(list));
+
+                // the error message box is closed as soon as it shows
+                bool shown = false;
+                Timer timer = new Timer { Interval = 100 };
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form).ToArray())
+                    {
+                        shown = true;
+                        f.Close();
+                    }
+                };
+                timer.Start();
+                combo.Text = "[";
+                Call(form, "ToolStripComboBoxFilter_KeyDown", combo, new KeyEventArgs(Keys.Return));
+                timer.Stop();
+                Assert.True(shown);
+                Assert.Equal(Cursors.Default, form.Cursor);
+            }
+        }
+
+        [Fact]
+        public void ViewWaveHandsTheOpenFileToTheViewerAsOneArgument()
+        {
+            string folder = Path.Combine(this.dir, "records", "two words");
+            Directory.CreateDirectory(folder);
+            string path = WriteAc(Path.Combine(folder, "TEST 1.ac"), 1, 100);
+            string viewer = Path.Combine(this.dir, "viewer.sh");
+            string output = Path.Combine(this.dir, "args.txt");
+            File.WriteAllText(viewer, "#!/bin/sh\nprintf '%s\\n' \"$@\" > \"" + output + ".tmp\"\nmv \"" + output + ".tmp\" \"" + output + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + viewer + "\"").WaitForExit();
+            Options.SaveToXmlFile(new Options { PathToViewWave = viewer }, null);
+            using (MainForm form = ShowInFolder(folder))
+            {
+                ListView list = Field<ListView>(form, "listViewFiles");
+                list.Items[0].Selected = true;
+                Call(form, "ListViewFiles_SelectedIndexChanged", list, EventArgs.Empty);
+                Call(form, "ToolStripMenuItemOpen_Click", list, EventArgs.Empty);
+                Assert.True(Field<ToolStripMenuItem>(form, "toolStripMenuItemViewWave").Enabled);
+                Call(form, "ToolStripMenuItemViewWave_Click", form, EventArgs.Empty);
+            }
+            for (int i = 0; i < 100 && !File.Exists(output); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            Assert.Equal(new[] { path }, File.ReadAllLines(output));
+        }
+
+        [Fact]
         public void OptionsSavedWithoutPathAreWhatTheMainWindowLoads()
         {
             // OptionDialog's Save button calls SaveToXmlFile(opts, null); MainForm_Load reads them back

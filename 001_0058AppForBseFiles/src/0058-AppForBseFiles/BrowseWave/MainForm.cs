@@ -455,22 +455,29 @@ namespace BrowseWave
                 listItems.Sort((x, y) => x.FileName.CompareTo(y.FileName));
                 this.listViewFiles.Items.Clear();
                 this.Cursor = Cursors.WaitCursor;
-                foreach (ShellItem item in listItems)
+                try
                 {
-                    if (!item.IsFolder)
+                    foreach (ShellItem item in listItems)
                     {
-                        if (!this.opts.UsesFileFilter || Regex.IsMatch(item.FileName, this.opts.FileFilter, RegexOptions.IgnoreCase))
+                        if (!item.IsFolder)
                         {
-                            shItem.GetData(item);
-                            ListViewItem li = new ListViewItem();
-                            li.Text = item.FileName;
-                            li.ImageIndex = item.IconIndex;
-                            li.SubItems.Add(item.LastWriteTime.ToUniversalTime().ToString("G"));
-                            li.SubItems.Add(string.Format("{0:#,#} bytes", item.FileSize));
-                            li.Tag = item;
-                            this.listViewFiles.Items.Add(li);
+                            if (!this.opts.UsesFileFilter || Regex.IsMatch(item.FileName, this.opts.FileFilter, RegexOptions.IgnoreCase))
+                            {
+                                shItem.GetData(item);
+                                ListViewItem li = new ListViewItem();
+                                li.Text = item.FileName;
+                                li.ImageIndex = item.IconIndex;
+                                li.SubItems.Add(item.LastWriteTime.ToUniversalTime().ToString("G"));
+                                li.SubItems.Add(string.Format("{0:#,#} bytes", item.FileSize));
+                                li.Tag = item;
+                                this.listViewFiles.Items.Add(li);
+                            }
                         }
                     }
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, Properties.Resources.MsgBoxTitleError, MessageBoxButtons.OK);
                 }
                 this.Cursor = Cursors.Default;
             }
@@ -1955,7 +1962,7 @@ namespace BrowseWave
 
         private void ToolStripMenuItemViewWave_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(this.opts.PathToViewWave, this.currentFilename);
+            System.Diagnostics.Process.Start(this.opts.PathToViewWave, "\"" + this.currentFilename + "\"");
         }
 
         private void ToolStripMenuItemViewWave_EnabledChanged(object sender, EventArgs e)
