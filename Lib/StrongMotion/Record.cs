@@ -859,11 +859,11 @@ namespace StrongMotion
             {
                 int ch1 = i * 3;
                 int ch2 = ch1 + 1;
-                bool hasNS = r.IsMatch(Channels[ch1].Label) && r.IsMatch(Channels[ch2].Label);
+                bool hasAzimuths = r.IsMatch(Channels[ch1].Label) && r.IsMatch(Channels[ch2].Label);
                 double ang;
                 if (angle == 0) // optimized angle for K-NET ns-ew pair
                 {
-                    if (!hasNS || FileType != Record.FileTypes.Ac) { return; }
+                    if (!hasAzimuths || FileType != Record.FileTypes.Ac) { return; }
                     ang = Int32.Parse(Channels[ch1].Label.Substring(0, 3));
                     Wave.WaveRotation(ang, DataList["Acc"][ch1], DataList["Acc"][ch2]);
                     Channels[ch1].Label = "000" + Channels[ch1].Label.Substring(3);
@@ -873,7 +873,7 @@ namespace StrongMotion
                 {
                     ang = angle;
                     Wave.WaveRotation(ang, DataList["Acc"][ch1], DataList["Acc"][ch2]);
-                    if (FileType == Record.FileTypes.Ac & hasNS)
+                    if (FileType == Record.FileTypes.Ac & hasAzimuths)
                     {
                         int ang1 = Int32.Parse(Channels[ch1].Label.Substring(0, 3));
                         int ang2 = Int32.Parse(Channels[ch2].Label.Substring(0, 3));
@@ -1017,11 +1017,11 @@ namespace StrongMotion
             int sec = ByteToInt(bytes, start, 4);
 
             int remind = sec / 60;
-            int minute = sec - 60 * remind;
+            int second = sec - 60 * remind;
             sec = remind / 60;
-            int hour = remind - 60 * sec;
+            int minute = remind - 60 * sec;
             remind = sec / 24;
-            int hours = sec - 24 * remind;
+            int hour = sec - 24 * remind;
             remind++;
             int year = 1980;
             int leap;
@@ -1047,7 +1047,7 @@ namespace StrongMotion
             remind += (365 + leap);
             year--;
             int[] md = DaysToMonthDay(year, remind);
-            return new DateTime(year, md[0], md[1], hours, hour, minute);
+            return new DateTime(year, md[0], md[1], hour, minute, second);
         }
 
         // change two's complement bytes to int
@@ -1182,12 +1182,12 @@ namespace StrongMotion
             PeakList["Acc"] = new List<Peak>();
             using (StreamReader sr = new StreamReader(filename, Encoding.Default))
             {
-                NumberFormatInfo nufm = CultureInfo.InvariantCulture.NumberFormat;
+                NumberFormatInfo numberFormat = CultureInfo.InvariantCulture.NumberFormat;
                 string tmp = "";
                 tmp = sr.ReadLine();
                 StartTime = DateTime.TryParse(tmp.Substring(0, 19), out DateTime st) ? st : DateTime.MinValue;
                 ChannelCount = Int32.Parse(tmp.Substring(19, 4));
-                SampleFreq = double.Parse(tmp.Substring(23, 4), nufm);
+                SampleFreq = double.Parse(tmp.Substring(23, 4), numberFormat);
                 StepCount = Int32.Parse(tmp.Substring(27, 6));
                 tmp = tmp.Substring(34);
                 int index = tmp.IndexOf(":");
@@ -1208,10 +1208,10 @@ namespace StrongMotion
                     DataList["Acc"].Add(new double[StepCount]);
                     ChannelInfo channel = new ChannelInfo();
                     channel.Label = tmp.Substring(0, 10).Trim();
-                    PeakList["Acc"].Add(new Peak(Convert.ToDouble(tmp.Substring(10, 10), nufm),
+                    PeakList["Acc"].Add(new Peak(Convert.ToDouble(tmp.Substring(10, 10), numberFormat),
                         Convert.ToInt32(tmp.Substring(20, 10))));
-                    channel.Offset = tmp.Length >= 40 ? Convert.ToDouble(tmp.Substring(30, 10), nufm) : 0d;
-                    channel.Calib = tmp.Length >= 50 ? Convert.ToDouble(tmp.Substring(40, 10), nufm) : 0d;
+                    channel.Offset = tmp.Length >= 40 ? Convert.ToDouble(tmp.Substring(30, 10), numberFormat) : 0d;
+                    channel.Calib = tmp.Length >= 50 ? Convert.ToDouble(tmp.Substring(40, 10), numberFormat) : 0d;
                     channel.Unit = tmp.Length > 50 ? tmp.Substring(50).Trim() : "cm/s/s";
                     index = 0;
                     for (int j = 0; j < nline; j++)
@@ -1219,7 +1219,7 @@ namespace StrongMotion
                         tmp = sr.ReadLine();
                         for (int k = 0; k < 8; k++)
                         {
-                            DataList["Acc"][ch][index] = double.Parse(tmp.Substring(k * 10, 10), nufm);
+                            DataList["Acc"][ch][index] = double.Parse(tmp.Substring(k * 10, 10), numberFormat);
                             if (++index == StepCount) { break; }
                         }
                     }
@@ -1661,7 +1661,7 @@ namespace StrongMotion
                 {
                     ip++;
                 }
-                double factor = lines[ip].IndexOf("cm/sec2") >= 0 ? 1 : 980.665;
+                double factor = lines[ip].IndexOf("cm/sec2") >= 0 ? 1 : Calc.GRAVITY;
                 int nnc;
                 int i1 = lines[ip].LastIndexOf('(') + 1;
                 int nn;
@@ -1764,7 +1764,7 @@ namespace StrongMotion
             else { StartTime = DateTime.MinValue; }
 
             TimeInterval = head2[12] * 0.001; // seconds
-            double factor = lines[11].IndexOf("G/10") > 0 ? 98.06649999999999 : 1.0;
+            double factor = lines[11].IndexOf("G/10") > 0 ? Calc.GRAVITY / 10 : 1.0;
             offset = 0;
             double[] tm = new double[StepCount];
             for (int ich = 0; ich < ChannelCount; ich++)
@@ -1981,7 +1981,7 @@ namespace StrongMotion
                 {
                     ip++;
                 }
-                double factor = lines[ip].IndexOf("cm/sec2") >= 0 ? 1 : 980.665;
+                double factor = lines[ip].IndexOf("cm/sec2") >= 0 ? 1 : Calc.GRAVITY;
                 int nnc;
                 int i1 = lines[ip].LastIndexOf('(') + 1;
                 int nn;
@@ -2024,7 +2024,7 @@ namespace StrongMotion
         {
             DataList["Acc"] = new List<double[]>();
             byte[] bytes;
-            int byteSth = 4;   // bytes of each steps
+            int bytesPerSample = 4;   // bytes of each steps
             using (FileStream fs = File.Open(filename, FileMode.Open, FileAccess.Read))
             using (BinaryReader br = new BinaryReader(fs))
             {
@@ -2053,7 +2053,7 @@ namespace StrongMotion
                 if (SampleFreq <= 0) { SampleFreq = (int)(1d / header.dt + 0.001); }
                 double deltime = ((double)header.delay) / SampleFreq;
                 StartTime = StartTime.AddSeconds(-deltime);
-                byteSth = (format == "B-") ? 4 : 2;
+                bytesPerSample = (format == "B-") ? 4 : 2;
                 for (int ch = 0; ch < ChannelCount; ch++)
                 {
                     ChannelInfo channel = new ChannelInfo();
@@ -2069,18 +2069,18 @@ namespace StrongMotion
                     DataList["Acc"].Add(new double[StepCount]);
                     Channels.Add(channel);
                 }
-                bytes = br.ReadBytes(ChannelCount * StepCount * byteSth);
+                bytes = br.ReadBytes(ChannelCount * StepCount * bytesPerSample);
             }
 
             int pos = 0;
-            if (byteSth == 4) // 4 bytes data
+            if (bytesPerSample == 4) // 4 bytes data
             {
                 for (int i = 0; i < StepCount; i++)
                 {
                     for (int j = 0; j < ChannelCount; j++)
                     {
                         DataList["Acc"][j][i] = BitConverter.ToInt32(bytes, pos);
-                        pos += byteSth;
+                        pos += bytesPerSample;
                     }
                 }
             }
@@ -2091,7 +2091,7 @@ namespace StrongMotion
                     for (int j = 0; j < ChannelCount; j++)
                     {
                         DataList["Acc"][j][i] = BitConverter.ToInt16(bytes, pos);
-                        pos += byteSth;
+                        pos += bytesPerSample;
                     }
                 }
             }
@@ -2122,9 +2122,9 @@ namespace StrongMotion
             DataList["Acc"] = new List<double[]>();
 
             int bit = bytes[24];
-            int bytes_sth = bytes[25];    // bytes per data
-            if (bytes_sth == 0) { bytes_sth = 3; }
-            if (bit == 0) { bit = 8 * bytes_sth; }
+            int bytesPerSample = bytes[25];    // bytes per data
+            if (bytesPerSample == 0) { bytesPerSample = 3; }
+            if (bit == 0) { bit = 8 * bytesPerSample; }
 
             Station.Code = ByteToString(bytes, 608, 5);
             Station.Name = ByteToString(bytes, 613, 33);
@@ -2139,9 +2139,9 @@ namespace StrongMotion
             for (int ich = 0; ich < ChannelCount; ich++)
             {
                 int offset = ByteToInt(bytes, 156 + 36 * ich, 4);
-                double minv = ByteToSingle(bytes, 760 + 76 * ich);    // G
-                double maxv = ByteToSingle(bytes, 764 + 76 * ich);    // G
-                double factor = minv / maxv * 980.665;    // (cm/sec/sec) / Bit
+                double fullScale = ByteToSingle(bytes, 760 + 76 * ich);    // V
+                double sensitivity = ByteToSingle(bytes, 764 + 76 * ich);    // V/G
+                double factor = fullScale / sensitivity * Calc.GRAVITY;    // (cm/sec/sec) / Bit
                 ChannelInfo channel = new ChannelInfo()
                 {
                    Label = ByteToString(bytes, 728 + 76 * ich, 5),
@@ -2157,14 +2157,14 @@ namespace StrongMotion
             int istep = 0;
             while (istep < StepCount)
             {
-                int samples_block = ByteToInt(bytes, ip + 10, 2) / bytes_sth / ChannelCount;
+                int samples_block = ByteToInt(bytes, ip + 10, 2) / bytesPerSample / ChannelCount;
                 ip += 48;
                 for (int jstep = 0; jstep < samples_block; jstep++)
                 {
                     for (int ich = 0; ich < ChannelCount; ich++)
                     {
-                        DataList["Acc"][ich][istep] = ByteToInt(bytes, ip, bytes_sth) * Channels[ich].Calib;
-                        ip += bytes_sth;
+                        DataList["Acc"][ich][istep] = ByteToInt(bytes, ip, bytesPerSample) * Channels[ich].Calib;
+                        ip += bytesPerSample;
                     }
                     if (++istep == StepCount) { break; }
                 }
@@ -2197,10 +2197,10 @@ namespace StrongMotion
                 }
                 int iskip = 1;
                 int nitem = nch + iskip;
-                char[] spliter = new char[] { ',' };
+                char[] splitter = new char[] { ',' };
                 for (int ist = 0; ist < nst; ist++)
                 {
-                    var ss = lines[ist + skip].Split(spliter);
+                    var ss = lines[ist + skip].Split(splitter);
                     if (ss.Length >= nitem)
                     {
                         for (int ich = iskip; ich < nitem; ich++)
@@ -2237,11 +2237,11 @@ namespace StrongMotion
             int nch = 0;
             int nst = 0;
             int ms = 0;
-            char[] spliter = new char[] { ',' };
+            char[] splitter = new char[] { ',' };
             string[] lines = System.IO.File.ReadAllLines(filename, Encoding.ASCII);
             for (int ip = 0; ip < 18; ip++)
             {
-                string[] parts = lines[ip].Split(spliter);
+                string[] parts = lines[ip].Split(splitter);
                 if (parts[0] == "Num_of_Ch") { nch = int.Parse(parts[1]); }
                 if (parts[0] == "DataPointCount") { nst = int.Parse(parts[1]); }
                 if (parts[0] == "SamplingFreq") { SampleFreq = int.Parse(parts[1].Replace("Hz", "")); }
@@ -2278,7 +2278,7 @@ namespace StrongMotion
                 int nitem = nch + iskip;
                 for (int ist = 0; ist < nst; ist++)
                 {
-                    var ss = lines[ist + ms + 18].Split(spliter);
+                    var ss = lines[ist + ms + 18].Split(splitter);
                     if (ss.Length >= nitem)
                     {
                         for (int ich = iskip; ich < nitem; ich++)
@@ -2306,15 +2306,15 @@ namespace StrongMotion
         // read sonas cvs record file
         private void ReadSonasCsvFile(string filename)
         {
-            char[] spliter = new char[] { ',' };
+            char[] splitter = new char[] { ',' };
             string[] lines = System.IO.File.ReadAllLines(filename, Encoding.ASCII);
             int nst = lines.Length - 2;
-            string[] parts = lines[2].Split(spliter);
+            string[] parts = lines[2].Split(splitter);
             string str = parts[0] + " " + parts[1].Substring(0, 8);
             StartTime = DateTime.TryParse(str, out DateTime st) ? st : DateTime.MinValue;
             int nch = (double.Parse(parts[2]) == 0) ? 3 : 6;
             int offset = 8 - nch;
-            parts = lines[0].Split(spliter);
+            parts = lines[0].Split(splitter);
             DataList["Acc"] = new List<double[]>();
             for (int ich = 0; ich < nch; ich++)
             {
@@ -2324,10 +2324,10 @@ namespace StrongMotion
             }
             for (int ist = 0; ist < nst; ist++)
             {
-                parts = lines[ist + 2].Split(spliter);
+                parts = lines[ist + 2].Split(splitter);
                 for (int ich = 0; ich < nch; ich++)
                 {
-                    DataList["Acc"][ich][ist] = double.Parse(parts[offset + ich]) * 980.665;
+                    DataList["Acc"][ich][ist] = double.Parse(parts[offset + ich]) * Calc.GRAVITY;
                 }
             }
             SampleFreq = 100;
@@ -2419,13 +2419,13 @@ namespace StrongMotion
                 }
             }
             int nst = lines.Length - 9;
-            char[] spliter = new char[] { ' ', ',' };
+            char[] splitter = new char[] { ' ', ',' };
 
             try
             {
                 DataList["Acc"] = new List<double[]>();
                 index = lines[1].IndexOf(':');
-                string[] parts1 = lines[1].Substring(index + 1).Split(spliter, StringSplitOptions.RemoveEmptyEntries);
+                string[] parts1 = lines[1].Substring(index + 1).Split(splitter, StringSplitOptions.RemoveEmptyEntries);
                 int nch = parts1.Length;
                 for (int ich = 0; ich < nch; ich++)
                 {
@@ -2450,7 +2450,7 @@ namespace StrongMotion
                 }
                 for (int ist = 0; ist < nst; ist++)
                 {
-                    parts1 = lines[ist + 9].Split(spliter);
+                    parts1 = lines[ist + 9].Split(splitter);
                     for (int ich = 0; ich < nch; ich++)
                     {
                         DataList["Acc"][ich][ist] = double.Parse(parts1[ich]);
@@ -2889,33 +2889,33 @@ namespace StrongMotion
                     for (int ich = 0; ich < ChannelCount; ich++)
                     {
                         k1 += 4; // k1 : 非ゼロバイト数
-                        int sincrease = int.Parse(lines[ip].Substring(k1, 1));
-                        sincrease = sincrease == 0 ? 1 : sincrease + sincrease;
+                        int diffDigits = int.Parse(lines[ip].Substring(k1, 1));
+                        diffDigits = diffDigits == 0 ? 1 : diffDigits + diffDigits;
                         int sinit = Convert.ToInt32(lines[ip].Substring(k1 + 4, 8), 16);
                         k1 += 12;
-                        int maxval, nnaa;
-                        if (sincrease == 8)
+                        int maxval, halfRange;
+                        if (diffDigits == 8)
                         {
                             maxval = 0;
-                            nnaa = 0;
+                            halfRange = 0;
                         }
                         else
                         {
-                            maxval = 1 << (sincrease * 4);
-                            nnaa = maxval / 2;
+                            maxval = 1 << (diffDigits * 4);
+                            halfRange = maxval / 2;
                         }
-                        int sisum;
+                        int diff;
                         int soffset = ifile * 6000 + istep * 100;
                         DataList["Acc"][ich][soffset] = sinit * factor;
                         for (int it = 1; it < 100; it++)
                         {
-                            sisum = Convert.ToInt32(lines[ip].Substring(k1, sincrease), 16);
-                            if (sisum > nnaa) { sisum -= maxval; }
-                            sinit += sisum;
+                            diff = Convert.ToInt32(lines[ip].Substring(k1, diffDigits), 16);
+                            if (diff > halfRange) { diff -= maxval; }
+                            sinit += diff;
                             DataList["Acc"][ich][++soffset] = sinit * factor;
-                            k1 += sincrease;
+                            k1 += diffDigits;
                         }
-                        if (sincrease == 1) { k1++; }   // ignore dummy
+                        if (diffDigits == 1) { k1++; }   // ignore dummy
                     }
                     ip += 2;
                 }
@@ -2940,7 +2940,7 @@ namespace StrongMotion
             byte[] bytes = File.ReadAllBytes(filename);
             DataList["Acc"] = new List<double[]>();
 
-            int muratio = 0;
+            int preTriggerSeconds = 0;
             int bias = 0;
             int datalength = 0;
             double[] calib = new double[3];
@@ -2961,7 +2961,7 @@ namespace StrongMotion
                 case 1: // for MD 
                     datalength = 2;
                     bias = 32768;
-                    muratio = 10;
+                    preTriggerSeconds = 10;
                     calib = new double[ChannelCount];
                     for (int i = 0; i < ChannelCount; i++) { calib[i] = 0.030; }   // default
                     hasDate = (bytes[22] & 128) == 128; // 2010/8/1
@@ -2980,7 +2980,7 @@ namespace StrongMotion
                 case 4: // for MD+ 
                     datalength = 3;
                     bias = 8388608;
-                    muratio = Int32.Parse(ByteToString(bytes, 77, 2));
+                    preTriggerSeconds = Int32.Parse(ByteToString(bytes, 77, 2));
                     calib = new double[ChannelCount];
                     for (int i = 0; i < ChannelCount; i++)
                     {
@@ -3073,7 +3073,7 @@ namespace StrongMotion
                 }
             }
             StartTime = new DateTime(dtd[0], dtd[1], dtd[2], dtd[3], dtd[4], dtd[5]);
-            StartTime = StartTime.AddSeconds(-muratio);
+            StartTime = StartTime.AddSeconds(-preTriggerSeconds);
 
             AdjustTime = (atd[1] > 0) ? new DateTime(atd[0], atd[1], atd[2], atd[3], atd[4], atd[5]) : DateTime.MinValue;
             FileType = Record.FileTypes.Md;
@@ -3086,8 +3086,8 @@ namespace StrongMotion
             long fl = new System.IO.FileInfo(filename).Length;
             if (fl > int.MaxValue) { throw new Exception(string.Format("ReadMdu2File: File size ({0}) is too large.", fl)); }
             byte[] bytes = File.ReadAllBytes(filename);
-            string sMDp4 = ByteToString(bytes, 0, 4);
-            int skip = (sMDp4 == "****") ? 512 : 0;
+            string headerMark = ByteToString(bytes, 0, 4);
+            int skip = (headerMark == "****") ? 512 : 0;
 
             int[] date = new int[6];
             for (int i = 0; i < 6; i++)
@@ -3098,13 +3098,13 @@ namespace StrongMotion
             int iptr = skip + 10;
             int mch = 0;
             int rate = 0;
-            int iday = 0;
+            int blockCount = 0;
             while (iptr < bytes.Length)
             {
                 if (bytes[iptr + 1] == 0 && IsDateTime(bytes, iptr + 4))
                 {
                     iptr += 10;
-                    iday++;
+                    blockCount++;
                 }
                 int ich = ByteToInt(bytes, iptr, 2);
                 rate = ByteToInt(bytes, iptr + 2, 2) % 4096;
@@ -3115,12 +3115,12 @@ namespace StrongMotion
                 if (mch < ich) { mch = ich; }
             }
             mch++;
-            iday++;
-            int irate = iday * rate;
+            blockCount++;
+            int irate = blockCount * rate;
             int[,] idt = new int[mch, irate];
 
             iptr = skip;
-            for (int id = 0; id < iday; id++)
+            for (int id = 0; id < blockCount; id++)
             {
                 iptr += 10; // skip
                 for (int ich = 0; ich < mch; ich++)
@@ -3166,7 +3166,7 @@ namespace StrongMotion
             Instrument = "SMAC-MDU2";
             double[] calib = new double[ChannelCount];
 
-            if (sMDp4 == "****")
+            if (headerMark == "****")
             {
                 for (int ib = 0; ib < mch; ib++)
                 {
@@ -3315,7 +3315,7 @@ namespace StrongMotion
                 offset = 0;
                 for (int k = 0; k < 5; k++)
                 {
-                    DataList["Acc"][0][index] = double.Parse(lines[l + 4].Substring(offset, 15)) * 980.665;
+                    DataList["Acc"][0][index] = double.Parse(lines[l + 4].Substring(offset, 15)) * Calc.GRAVITY;
                     offset += 15;
                     if (++index == StepCount) { break; }
                 }
@@ -3474,15 +3474,15 @@ namespace StrongMotion
                         {
                             for (int jt = 1; jt < i_smpf; jt += 2)
                             {
-                                int jdiffleve = bytes[ipos3] >> 4;
-                                if (jdiffleve > 7) { jdiffleve -= 16; }
-                                idt[jch, jj + 1] = idt[jch, jj] + jdiffleve;
+                                int diff = bytes[ipos3] >> 4;
+                                if (diff > 7) { diff -= 16; }
+                                idt[jch, jj + 1] = idt[jch, jj] + diff;
                                 jj++;
                                 if (jt == i_smpf - 1 && i_smpf % 2 == 1)
                                 {
-                                    jdiffleve = bytes[ipos3] % 16;
-                                    if (jdiffleve > 7) { jdiffleve -= 16; }
-                                    idt[jch, jj + 1] = idt[jch, jj] + jdiffleve;
+                                    diff = bytes[ipos3] % 16;
+                                    if (diff > 7) { diff -= 16; }
+                                    idt[jch, jj + 1] = idt[jch, jj] + diff;
                                 }
                                 jj++;
                                 ipos3++;
@@ -3542,7 +3542,7 @@ namespace StrongMotion
         // read win file
         private void ReadWinFile(string filename)
         {
-            double facter = FileType == Record.FileTypes.WinLs ? 0.00062585 : 0.0046091255;
+            double factor = FileType == Record.FileTypes.WinLs ? 0.00062585 : 0.0046091255;
             List<string> fns = new List<string>();
             string fn = filename;
             int nc = 0;
@@ -3571,7 +3571,7 @@ namespace StrongMotion
             for (int i = 0; i < 6; i++) { sh[i] = (bytes[i + 4] / 16) * 10 + bytes[i + 4] % 16; }
             sh[0] += (sh[0] >= 80) ? 1900 : 2000;    // y2k countermeasure. it may be a bad logic.
 
-            int blnk = 0;
+            int blockCount = 0;
             int nsensor = 0;
             int ivsens = 0;
             for (int j = 0; j < bytes.Length;)
@@ -3581,7 +3581,7 @@ namespace StrongMotion
                 while (nsub < j + fblock)
                 {
                     ivsens = ByteToInt(bytes, nsub + 2, 2) % 4096;
-                    if (blnk == 0) { nsensor++; }
+                    if (blockCount == 0) { nsensor++; }
                     nsub += 2;
                     int bytesize = bytes[nsub] >> 4;
                     if (bytesize == 5) { bytesize = 4; }
@@ -3595,18 +3595,18 @@ namespace StrongMotion
                         nsub += bytesize * (ivsens - 1) + 4;
                     }
                 }
-                blnk++;
+                blockCount++;
                 j += fblock;
             }
 
             int nt = 0;
-            int[,] idt = new int[nsensor, blnk * ivsens * nc];
+            int[,] idt = new int[nsensor, blockCount * ivsens * nc];
             for (int ifile = 0; ifile < nc; ifile++)
             {
                 bytes = File.ReadAllBytes(fns[ifile]);
                 int jj = 0;
                 int tcount = 0;
-                for (int i = 0; i < blnk; i++)
+                for (int i = 0; i < blockCount; i++)
                 {
                     int fblock = ByteToInt(bytes, jj, 4);
                     int nsub = jj + 10;
@@ -3673,7 +3673,7 @@ namespace StrongMotion
                 DataList["Acc"].Add(new double[StepCount]);
                 ChannelInfo channel = new ChannelInfo()
                 {
-                    Calib = facter,
+                    Calib = factor,
                     Label = "ch#" + (ich + 1).ToString("00")
                 };
                 Channels.Add(channel);
@@ -3720,22 +3720,22 @@ namespace StrongMotion
             }
             int ivsens = ByteToInt(bytes, disp_h + 20, 2) % 4096;
 
-            int blnk = 0;
+            int blockCount = 0;
             int nsensor = 0;
-            int judegsens = 0;
+            int firstChannelId = 0;
             int subb = disp_h;
             int subf = ByteToInt(bytes, subb + 12, 4);
             int subn = subb + 16;
 
             while (subn < subf)
             {
-                if (blnk == 0)
+                if (blockCount == 0)
                 {
-                    judegsens = ByteToInt(bytes, subn + 2, 2);
+                    firstChannelId = ByteToInt(bytes, subn + 2, 2);
                 }
                 else
                 {
-                    if (ByteToInt(bytes, subn + 2, 2) == judegsens) { break; }
+                    if (ByteToInt(bytes, subn + 2, 2) == firstChannelId) { break; }
                 }
                 int kk = bytes[subn + 4] >> 4;
                 if (kk == 5) { kk = 4; }
@@ -3878,7 +3878,7 @@ namespace StrongMotion
                         int ich = Int32.Parse(label.Substring(2, 1)) - 1;
                         if (ich >= 0 && ich < ChannelCount)
                         {
-                            Channels[ich].Calib = double.Parse(strs[1]) * 980.665 / 2;
+                            Channels[ich].Calib = double.Parse(strs[1]) * Calc.GRAVITY / 2;
                         }
                     }
                 }
