@@ -393,8 +393,7 @@ namespace StrongMotion
             {
                 int ch = i * 3;
                 List<double[]> acc = new List<double[]>() { DataList["Acc"][ch], DataList["Acc"][ch + 1], DataList["Acc"][ch + 2] };
-                double Intensity = Wave.JMASeismicIntensity(TimeInterval, acc);
-                Intensities.Add(Intensity);
+                Intensities.Add(Wave.JMASeismicIntensity(TimeInterval, acc));
             }
         }
 
@@ -415,8 +414,7 @@ namespace StrongMotion
             List<double[]> newAcc = new List<double[]>();
             for (int ch = 0; ch < ChannelCount; ch++)
             {
-                newAcc.Add(new double[newstep]);
-                newAcc[ch] = Wave.ReSampling(oldFreq, newFreq, DataList["Acc"][ch]);
+                newAcc.Add(Wave.ReSampling(oldFreq, newFreq, DataList["Acc"][ch]));
             }
             DataList["Acc"] = newAcc;
             StepCount = newstep;
@@ -670,19 +668,13 @@ namespace StrongMotion
                         vd = Wave.IntegrationFft(dt, order, lcfreq, DataList["Acc"][ch]);
                         break;
                     case IntegMethods.Sdof:  // SDOF
-                        double velF = Integ.VelFreq;
-                        double velD = Integ.VelDamp;
-                        double dispF = Integ.DispFreq;
-                        double dispD = Integ.DispDamp;
-                        vd = Wave.IntegrationSdof(dt, DataList["Acc"][ch], velF, velD, dispF, dispD);
+                        vd = Wave.IntegrationSdof(dt, DataList["Acc"][ch], Integ.VelFreq, Integ.VelDamp, Integ.DispFreq, Integ.DispDamp);
                         break;
                     case IntegMethods.Latice:  // Nigam's method
                         vd = Wave.IntegrationLatice(dt, DataList["Acc"][ch], lcfreq);
                         break;
                     case IntegMethods.Trapezoid:  // baseline correction
-                        int target = (int)Integ.BaselineTarget;
-                        int bOrder = Integ.BaselineOrder;
-                        vd = Wave.IntegrationTrapezoid(dt, DataList["Acc"][ch], target, bOrder);
+                        vd = Wave.IntegrationTrapezoid(dt, DataList["Acc"][ch], (int)Integ.BaselineTarget, Integ.BaselineOrder);
                         break;
                 }
 
@@ -1183,8 +1175,7 @@ namespace StrongMotion
             using (StreamReader sr = new StreamReader(filename, Encoding.Default))
             {
                 NumberFormatInfo numberFormat = CultureInfo.InvariantCulture.NumberFormat;
-                string tmp = "";
-                tmp = sr.ReadLine();
+                string tmp = sr.ReadLine();
                 StartTime = DateTime.TryParse(tmp.Substring(0, 19), out DateTime st) ? st : DateTime.MinValue;
                 ChannelCount = Int32.Parse(tmp.Substring(19, 4));
                 SampleFreq = double.Parse(tmp.Substring(23, 4), numberFormat);
@@ -1241,8 +1232,7 @@ namespace StrongMotion
             string[] parts = fn.Split('_');
             if (parts.Length != 4)
             {
-                string str = string.Format("Unexpected filename ({0})", fn);
-                throw new Exception("ReadAcfFile: " + str);
+                throw new Exception(string.Format("ReadAcfFile: Unexpected filename ({0})", fn));
             }
 
             string[] chl = { "X", "Y", "Z" };
@@ -1262,8 +1252,7 @@ namespace StrongMotion
             } while (File.Exists(fileX));
             if (fnum == 0)
             {
-                string str = "channel files cannot be found.";
-                throw new Exception("ReadAcfFile: " + str);
+                throw new Exception("ReadAcfFile: channel files cannot be found.");
             }
             ChannelCount = (fnum - 1) * 3;
 
@@ -1531,8 +1520,7 @@ namespace StrongMotion
                     }
                     else
                     {
-                        string str = string.Format("Error in reading header ({0})", lines[ist]);
-                        throw new Exception("ReadLinedTextFile: " + str);
+                        throw new Exception(string.Format("ReadLinedTextFile: Error in reading header ({0})", lines[ist]));
                     }
                     ist++;
                 }
@@ -1549,8 +1537,7 @@ namespace StrongMotion
                     }
                     else
                     {
-                        string str = string.Format("Error in reading data line ({0})", lines[ist]);
-                        throw new Exception("ReadLinedTextFile: " + str);
+                        throw new Exception(string.Format("ReadLinedTextFile: Error in reading data line ({0})", lines[ist]));
                     }
                 }
             }
@@ -2051,7 +2038,7 @@ namespace StrongMotion
                 StepCount = header.steps;
                 SampleFreq = header.freqs;
                 if (SampleFreq <= 0) { SampleFreq = (int)(1d / header.dt + 0.001); }
-                double deltime = ((double)header.delay) / SampleFreq;
+                double deltime = header.delay / SampleFreq;
                 StartTime = StartTime.AddSeconds(-deltime);
                 bytesPerSample = (format == "B-") ? 4 : 2;
                 for (int ch = 0; ch < ChannelCount; ch++)
@@ -2210,8 +2197,7 @@ namespace StrongMotion
                     }
                     else
                     {
-                        string str = string.Format("Error in reading data line ({0})", lines[ist + skip]);
-                        throw new Exception("ReadFeCsvFile: " + str);
+                        throw new Exception(string.Format("ReadFeCsvFile: Error in reading data line ({0})", lines[ist + skip]));
                     }
                 }
             }
@@ -2259,8 +2245,7 @@ namespace StrongMotion
             }
             if (nch < 1 || nst < 1)
             {
-                string str = "Numbers of steps and/or channels cannot be obtained.";
-                throw new Exception("ReadImvCsvFile: " + str);
+                throw new Exception("ReadImvCsvFile: Numbers of steps and/or channels cannot be obtained.");
             }
             ms = (ms > 0) ? (int)SampleFreq - ms : 0;
             nst -= ms;
@@ -2288,8 +2273,7 @@ namespace StrongMotion
                     }
                     else
                     {
-                        string str = string.Format("Error in reading data line ({0})", lines[ist + ms + 18]);
-                        throw new Exception("ReadImvCsvFile: " + str);
+                        throw new Exception(string.Format("ReadImvCsvFile: Error in reading data line ({0})", lines[ist + ms + 18]));
                     }
                 }
             }
@@ -2349,8 +2333,7 @@ namespace StrongMotion
             string[] parts = fn.Split('.');
             if (parts.Length != 7)
             {
-                string str = string.Format("Unexpected filename ({0})", fn);
-                throw new Exception("ReadMSeedAsciiFile: " + str);
+                throw new Exception(string.Format("ReadMSeedAsciiFile: Unexpected filename ({0})", fn));
             }
             // Ex. XX.NCH.00.HNX.2021.187.232700.txt
             fn = parts[0] + "." + parts[1] + "." + parts[2];
@@ -2414,8 +2397,7 @@ namespace StrongMotion
                 index = lines[il].IndexOf(':');
                 if (index < 0)
                 {
-                    string str = string.Format("Error to read header line[{0}]", il);
-                    throw new Exception("ReadNilimCsvFile: " + str);
+                    throw new Exception(string.Format("ReadNilimCsvFile: Error to read header line[{0}]", il));
                 }
             }
             int nst = lines.Length - 9;
@@ -2619,7 +2601,7 @@ namespace StrongMotion
             Event.OriginTime = new DateTime(header[0], header[1], header[2], header[3], header[4], header[5] / 10);
             Event.Latitude = -(header[10] + (header[11] + ((double)header[12]) / 60) / 60);
             Event.Longitude = header[13] + (header[14] + ((double)header[15]) / 60) / 60;
-            Event.Depth = (double)header[16];
+            Event.Depth = header[16];
             Event.Magnitude = header2[14];
             Event.Epicenter = lines[6].Trim();
 
@@ -2667,8 +2649,7 @@ namespace StrongMotion
             int index = lines[0].IndexOf("=") + 1;
             if (index < 1)
             {
-                string str = string.Format("{0}) is not a JMA CSV file.", filename);
-                throw new Exception("ReadJmaCsvFile: " + str);
+                throw new Exception(string.Format("ReadJmaCsvFile: {0}) is not a JMA CSV file.", filename));
             }
             DataList["Acc"] = new List<double[]>();
             ChannelCount = 3;
@@ -2767,8 +2748,7 @@ namespace StrongMotion
             int index = lines[0].IndexOf("=") + 1;
             if (index < 1)
             {
-                string str = string.Format("{0}) is not a JMA CSV file.", filename);
-                throw new Exception("ReadJmaAccFile: " + str);
+                throw new Exception(string.Format("ReadJmaAccFile: {0}) is not a JMA CSV file.", filename));
             }
             DataList["Acc"] = new List<double[]>();
             ChannelCount = 3;
@@ -2948,8 +2928,7 @@ namespace StrongMotion
             int[] atd = new int[6];
             if (ByteToString(bytes, 0, 4) != "****")
             {
-                string str = filename + " is not an MD file.";
-                throw new Exception("ReadMdFile: " + str);
+                throw new Exception("ReadMdFile: " + filename + " is not an MD file.");
             }
             int filetype = bytes[5];
             ChannelCount = bytes[6];
@@ -3287,8 +3266,7 @@ namespace StrongMotion
             string[] lines = File.ReadAllLines(filename, Encoding.ASCII);
             if (lines[0].Substring(0, 4) != "PEER")
             {
-                string str = filename + " is not an PEER AT2 file.";
-                throw new Exception("ReadPeerFile: " + str);
+                throw new Exception("ReadPeerFile: " + filename + " is not an PEER AT2 file.");
             }
             DataList["Acc"] = new List<double[]>();
             Channels.Add(new ChannelInfo());
