@@ -149,21 +149,21 @@ namespace StrongMotion
             double vx = arrX[start];
             double vy = arrY[start];
 
-            double lvl = val;
+            double maxVal = val;
 
             // 開始位置(index)から終了位置(index)まで
             for (int it = start + 1; it <= end; it++)
             {
                 val = Math.Sqrt((arrX[it] * arrX[it] + arrY[it] * arrY[it]));
-                if (val > lvl)
+                if (val > maxVal)
                 {
-                    lvl = val;
+                    maxVal = val;
                     vx = arrX[it];
                     vy = arrY[it];
                     at = it;
                 }
             }
-            return new Peak2d(lvl, vx, vy, at);
+            return new Peak2d(maxVal, vx, vy, at);
         }
 
         // 震央距離(km) // 緯度・経度は度単位
@@ -321,7 +321,7 @@ namespace StrongMotion
             { /* 複数減衰定数の場合 */
 
                 // データリストに空の配列を作成
-                for (int damper = 0; damper < rset.MultiDampingRatios.Length; damper++)
+                for (int idam = 0; idam < rset.MultiDampingRatios.Length; idam++)
                 {
                     foreach (var item in dataOrder)
                     {
@@ -331,28 +331,28 @@ namespace StrongMotion
 
                 {
                     int ch = rset.MultiDampingChannel;
-                    for (int damper = 0; damper < rset.MultiDampingRatios.Length; damper++)
+                    for (int idam = 0; idam < rset.MultiDampingRatios.Length; idam++)
                     {
-                        dam = rset.MultiDampingRatios[damper];
+                        dam = rset.MultiDampingRatios[idam];
 
                         var ret = StrongMotion.Analysis.Wave.ResponseSpectrum(accStep, dam, rec.Periods, rec.DataList["Acc"][ch]);
 
-                        rec.DataList["Sd"][damper] = ret[0];
-                        rec.DataList["Sv"][damper] = ret[1];
-                        rec.DataList["Sa"][damper] = ret[2];
+                        rec.DataList["Sd"][idam] = ret[0];
+                        rec.DataList["Sv"][idam] = ret[1];
+                        rec.DataList["Sa"][idam] = ret[2];
 
                         // pSv //
                         for (int itPer = 0; itPer < periodN; itPer++)
                         {
                             double omg = rec.Periods[itPer] / (2 * Math.PI);
-                            rec.DataList["pSv"][damper][itPer] = rec.DataList["Sa"][damper][itPer] * omg;
+                            rec.DataList["pSv"][idam][itPer] = rec.DataList["Sa"][idam][itPer] * omg;
                         }
 
-                        rec.DataList["Ve"][damper] = Analysis.Wave.EnergySpectrum(accStep, dam, rec.Periods, rec.DataList["Acc"][ch]);
+                        rec.DataList["Ve"][idam] = Analysis.Wave.EnergySpectrum(accStep, dam, rec.Periods, rec.DataList["Acc"][ch]);
 
                         for (int itPer = 0; itPer < periodN; itPer++)
                         {
-                            rec.DataList["VepSv"][damper][itPer] = rec.DataList["Ve"][damper][itPer] / rec.DataList["pSv"][damper][itPer];
+                            rec.DataList["VepSv"][idam][itPer] = rec.DataList["Ve"][idam][itPer] / rec.DataList["pSv"][idam][itPer];
                         }
                     }
                 }
@@ -457,9 +457,9 @@ namespace StrongMotion
                 int chX = pairs[0][0];
                 int chY = pairs[0][1];
 
-                for (int damper = 0; damper < rset.MultiDampingRatios.Length; ++damper)
+                for (int idam = 0; idam < rset.MultiDampingRatios.Length; ++idam)
                 {
-                    dam = rset.MultiDampingRatios[damper];
+                    dam = rset.MultiDampingRatios[idam];
 
                     var ret = StrongMotion.Analysis.Wave.ResponseSpectrum2d(accStep, dam, rec.Periods, rec.DataList["Acc"][chX], rec.DataList["Acc"][chY]);
 
@@ -468,15 +468,15 @@ namespace StrongMotion
                         throw new Exception("CalcRespSpectrum2D: Error in ResponseSpectrum2d.");
                     }
 
-                    rec.DataList["Sd2D"][damper] = ret[0];
-                    rec.DataList["Sv2D"][damper] = ret[1];
-                    rec.DataList["Sa2D"][damper] = ret[2];
+                    rec.DataList["Sd2D"][idam] = ret[0];
+                    rec.DataList["Sv2D"][idam] = ret[1];
+                    rec.DataList["Sa2D"][idam] = ret[2];
 
                     // pSv //
                     for (int itPer = 0; itPer < periodN; itPer++)
                     {
                         double omg = rec.Periods[itPer] / (2 * Math.PI);
-                        rec.DataList["pSv2D"][damper][itPer] = rec.DataList["Sa2D"][damper][itPer] * omg;
+                        rec.DataList["pSv2D"][idam][itPer] = rec.DataList["Sa2D"][idam][itPer] * omg;
                     }
                 }
             }
@@ -592,7 +592,7 @@ namespace StrongMotion
             }
 
             // GroupDelay //
-            double dummy = 1.0 / (2 * 180 * rec.FrequencyInterval);
+            double delayFactor = 1.0 / (2 * 180 * rec.FrequencyInterval);
             for (int it = 0; it < pairN; it++)
             {
                 rec.DataList["GroupDelay"][it][0] = 0;
@@ -607,7 +607,7 @@ namespace StrongMotion
                     {
                         dval += 360;
                     }
-                    rec.DataList["GroupDelay"][it][fit] = dval * dummy;
+                    rec.DataList["GroupDelay"][it][fit] = dval * delayFactor;
                 }
             }
 

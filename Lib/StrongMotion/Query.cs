@@ -22,10 +22,10 @@ namespace StrongMotion
                         {
                             StartTime = DateTime.TryParse(row[0].ToString(), out DateTime dd) ? dd : DateTime.MinValue,
                             ChannelCount = int.TryParse(row[1].ToString(), out int nn) ? nn : 0,
-                            SampleFrequency = double.TryParse(row[2].ToString(), out double hh) ? hh : 0.0,
+                            SampleFrequency = double.TryParse(row[2].ToString(), out double dbl) ? dbl : 0.0,
                             StepCount = int.TryParse(row[3].ToString(), out nn) ? nn : 0,
-                            PeakAcc = double.TryParse(row[4].ToString(), out hh) ? hh : 0.0,
-                            Intensity = double.TryParse(row[5].ToString(), out hh) ? hh : 0.0,   
+                            PeakAcc = double.TryParse(row[4].ToString(), out dbl) ? dbl : 0.0,
+                            Intensity = double.TryParse(row[5].ToString(), out dbl) ? dbl : 0.0,   
                             ReferencePlace = row[6].ToString(),
                             Instrument = row[7].ToString(),
                             AdjustedTime = DateTime.TryParse(row[8].ToString(), out dd) ? dd : DateTime.MinValue,
@@ -63,10 +63,10 @@ namespace StrongMotion
                     {
                         OriginTime = DateTime.TryParse(row[0].ToString(), out DateTime dd) ? dd : DateTime.MinValue,
                         Epicenter = row[1].ToString(),
-                        Latitude = double.TryParse(row[2].ToString(), out double dmr) ? dmr : DmsToDegree(row[2].ToString()),
-                        Longitude = double.TryParse(row[3].ToString(), out dmr) ? dmr : DmsToDegree(row[3].ToString()),
-                        Depth = double.TryParse(row[4].ToString(), out dmr) ? dmr : 0.0,
-                        Magnitude = double.TryParse(row[5].ToString(), out dmr) ? dmr : 0.0,
+                        Latitude = double.TryParse(row[2].ToString(), out double dbl) ? dbl : DmsToDegree(row[2].ToString()),
+                        Longitude = double.TryParse(row[3].ToString(), out dbl) ? dbl : DmsToDegree(row[3].ToString()),
+                        Depth = double.TryParse(row[4].ToString(), out dbl) ? dbl : 0.0,
+                        Magnitude = double.TryParse(row[5].ToString(), out dbl) ? dbl : 0.0,
                         ID = int.TryParse(row[6].ToString(), out int no) ? no : 0,
                         EpicenterJa = row[7].ToString()
                     };
@@ -109,10 +109,10 @@ namespace StrongMotion
                     {
                         OriginTime = DateTime.TryParse(row[0].ToString(), out DateTime dd) ? dd : DateTime.MinValue,
                         Epicenter = row[1].ToString(),
-                        Latitude = double.TryParse(row[2].ToString(), out double sm) ? sm : DmsToDegree(row[2].ToString()),
-                        Longitude = double.TryParse(row[3].ToString(), out sm) ? sm : DmsToDegree(row[3].ToString()),
-                        Depth = double.TryParse(row[4].ToString(), out sm) ? sm : 0.0,
-                        Magnitude = double.TryParse(row[5].ToString(), out sm) ? sm : 0.0
+                        Latitude = double.TryParse(row[2].ToString(), out double dbl) ? dbl : DmsToDegree(row[2].ToString()),
+                        Longitude = double.TryParse(row[3].ToString(), out dbl) ? dbl : DmsToDegree(row[3].ToString()),
+                        Depth = double.TryParse(row[4].ToString(), out dbl) ? dbl : 0.0,
+                        Magnitude = double.TryParse(row[5].ToString(), out dbl) ? dbl : 0.0
                     };
                     events.Add(ev);
                 }
@@ -157,8 +157,8 @@ namespace StrongMotion
                     {
                         Code = row[0].ToString(),
                         Name = row[1].ToString(),
-                        Latitude = double.TryParse(row[2].ToString(), out double ld) ? ld : DmsToDegree(row[2].ToString()),
-                        Longitude = double.TryParse(row[3].ToString(), out ld) ? ld : DmsToDegree(row[3].ToString()),
+                        Latitude = double.TryParse(row[2].ToString(), out double dbl) ? dbl : DmsToDegree(row[2].ToString()),
+                        Longitude = double.TryParse(row[3].ToString(), out dbl) ? dbl : DmsToDegree(row[3].ToString()),
                         Identifier = row[4].ToString(),
                         SensorPlaces = row[5].ToString(),
                         ReferenceSensorNo = int.TryParse(row[6].ToString(), out int n) ? n : 0,
@@ -185,8 +185,8 @@ namespace StrongMotion
                     {
                         Code = row[0].ToString(),
                         Name = row[1].ToString(),
-                        Latitude = double.TryParse(row[2].ToString(), out double ld) ? ld : DmsToDegree(row[2].ToString()),
-                        Longitude = double.TryParse(row[3].ToString(), out ld) ? ld : DmsToDegree(row[3].ToString())
+                        Latitude = double.TryParse(row[2].ToString(), out double dbl) ? dbl : DmsToDegree(row[2].ToString()),
+                        Longitude = double.TryParse(row[3].ToString(), out dbl) ? dbl : DmsToDegree(row[3].ToString())
                     };
                     stations.Add(st);
                 }
@@ -198,29 +198,29 @@ namespace StrongMotion
         private static double DmsToDegree(string str)
         {
             char[] delimiters = new char[] { '-', ':', '\'', '"',  'N', 'E', 'W', 'S'};
-            string[] dmrs = str.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
+            string[] parts = str.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
 
-            int n = dmrs.Length;
+            int n = parts.Length;
             if (n == 0 || n > 3) 
             { 
                 return 0.0;
             }
 
-            double lati = 0.0;
-            lati += double.TryParse(dmrs[0], out double dbl) ? dbl : 0.0;
+            double degree = 0.0;
+            degree += double.TryParse(parts[0], out double dbl) ? dbl : 0.0;
             if (n > 1)
             { 
-                lati += double.TryParse(dmrs[1], out dbl) ? dbl / 60.0 : 0.0;
+                degree += double.TryParse(parts[1], out dbl) ? dbl / 60.0 : 0.0;
                 if (n > 2)
                 { 
-                    lati += double.TryParse(dmrs[2], out dbl) ? dbl / 3600.0 : 0.0;
+                    degree += double.TryParse(parts[2], out dbl) ? dbl / 3600.0 : 0.0;
                 }
             }
             if (str.IndexOf('S') >= 0 || str.IndexOf('W') >= 0)
             {
-                lati = -lati;
+                degree = -degree;
             }
-            return lati;
+            return degree;
 
         }
         public static Utility.Database Define(string key)
