@@ -382,14 +382,14 @@ namespace BrowseWave
             this.toolStripMenuItemPrev.Image = global::BrowseWave.Properties.Resources.up;
             resources.ApplyResources(this.toolStripMenuItemPrev, "toolStripMenuItemPrev");
             this.toolStripMenuItemPrev.Name = "toolStripMenuItemPrev";
-            this.toolStripMenuItemPrev.Click += new System.EventHandler(this.ToolStripMenuItemPrev3_Click);
+            this.toolStripMenuItemPrev.Click += new System.EventHandler(this.ToolStripMenuItemPrev_Click);
             // 
             // toolStripMenuItemNext
             // 
             this.toolStripMenuItemNext.Image = global::BrowseWave.Properties.Resources.down;
             resources.ApplyResources(this.toolStripMenuItemNext, "toolStripMenuItemNext");
             this.toolStripMenuItemNext.Name = "toolStripMenuItemNext";
-            this.toolStripMenuItemNext.Click += new System.EventHandler(this.ToolStripMenuItemNext3_Click);
+            this.toolStripMenuItemNext.Click += new System.EventHandler(this.ToolStripMenuItemNext_Click);
             // 
             // toolStripMenuItemAmp
             // 

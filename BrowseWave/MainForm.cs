@@ -23,7 +23,7 @@ namespace BrowseWave
         private string currentFilename = "";
         private string currentFolder = "";
         private string currentWave = "";
-        private List<string> nodeIndecs = new List<string>();
+        private List<string> nodeIndices = new List<string>();
         private bool usesShellItem = true;
         private float dpiX = 96.0f;
         private float dpiY = 96.0f;
@@ -91,7 +91,7 @@ namespace BrowseWave
 
         // Controls don't respond
 
-        private int ignoreUpdete = 0;
+        private int ignoreUpdate = 0;
         // Window Initialization
 
         public MainForm()
@@ -208,16 +208,16 @@ namespace BrowseWave
             Plot.Left = this.marginLeft;
             Plot.Top = this.marginTop;
             Plot.Width = this.graphWidth;
-            this.axes["Time"].Min = (double)this.plotStartTime;
-            this.axes["Time"].Max = (double)(this.plotStartTime + this.plotTimeLength);
-            Plot.XAxis = this.SetTicksForTimeAxis(this.axes["Time"], (double)this.graphWidth);
+            this.axes["Time"].Min = this.plotStartTime;
+            this.axes["Time"].Max = this.plotStartTime + this.plotTimeLength;
+            Plot.XAxis = this.SetTicksForTimeAxis(this.axes["Time"], this.graphWidth);
             Plot.YAxis = this.axes[type];
             Plot.YAxis.Max = this.ampValues[this.ampValueIndex];
             Plot.YAxis.Min = -Plot.YAxis.Max;
             Plot.YAxis.MajorTick = Plot.YAxis.Max;
             Plot.GridType = this.gridType;
             Plot.Interval = 2;
-            double division = (double)this.graphWidth * this.rec.TimeInterval / (this.axes["Time"].Max - this.axes["Time"].Min);
+            double division = this.graphWidth * this.rec.TimeInterval / (this.axes["Time"].Max - this.axes["Time"].Min);
             Plot.Interval = (int)(0.050 / division);
             if (Plot.Interval < 1)
             {
@@ -227,7 +227,7 @@ namespace BrowseWave
             {
                 Plot.Interval = 4;
             }
-            Plot.XAxis = this.SetTicksForTimeAxis(this.axes["Time"], (double)this.graphWidth);
+            Plot.XAxis = this.SetTicksForTimeAxis(this.axes["Time"], this.graphWidth);
             int startStep = (int)(this.axes["Time"].Min * this.rec.SampleFreq);
             Plot.Steps = Math.Min((int)(this.axes["Time"].Max * this.rec.SampleFreq), this.rec.StepCount) - startStep;
             Plot.YData = new double[Plot.Steps];
@@ -336,14 +336,14 @@ namespace BrowseWave
 
             // log for redisplay
 
-            this.nodeIndecs.Clear();
-            this.nodeIndecs.Add(node.Index.ToString());
+            this.nodeIndices.Clear();
+            this.nodeIndices.Add(node.Index.ToString());
             for (int i = node.Level; i > 0; i--)
             {
                 node = node.Parent;
-                this.nodeIndecs.Add(node.Index.ToString());
+                this.nodeIndices.Add(node.Index.ToString());
             }
-            this.nodeIndecs.Reverse();
+            this.nodeIndices.Reverse();
 
             // Update ListView
 
@@ -353,32 +353,32 @@ namespace BrowseWave
 
         private string FileSizeToString(long size)
         {
-            long card = 1024;
-            long card2 = card * card;
-            long card3 = card2 * card;
-            long card4 = card3 * card;
+            long kb = 1024;
+            long mb = kb * kb;
+            long gb = mb * kb;
+            long tb = gb * kb;
 
             if (size <= 0)
             {
                 return "";
             }
 
-            if (card4 <= size)
+            if (tb <= size)
             {
-                return string.Format("{0:#,#} TB", (size + card4 / 2) / card4);
+                return string.Format("{0:#,#} TB", (size + tb / 2) / tb);
             }
 
-            if (card3 <= size)
+            if (gb <= size)
             {
-                return string.Format("{0:#,#} GB", (size + card3 / 2) / card3);
+                return string.Format("{0:#,#} GB", (size + gb / 2) / gb);
             }
 
-            if (card2 <= size)
+            if (mb <= size)
             {
-                return string.Format("{0:#,#} MB", (size + card2 / 2) / card2);
+                return string.Format("{0:#,#} MB", (size + mb / 2) / mb);
             }
 
-            return string.Format("{0:#,0} KB", (size + card / 2) / card);
+            return string.Format("{0:#,0} KB", (size + kb / 2) / kb);
         }
 
         private int FindAmpIndex(double val)
@@ -488,8 +488,7 @@ namespace BrowseWave
             string sys = System.IO.Path.Combine(Environment.SystemDirectory, "shell32.dll");
             if (File.Exists(sys))
             {
-                uint iconCount = 0;
-                iconCount = WindowsAPI.ExtractIconEx(sys, -1, null, null, 0);
+                uint iconCount = WindowsAPI.ExtractIconEx(sys, -1, null, null, 0);
                 IntPtr[] largeIcons = new IntPtr[iconCount];
                 IntPtr[] smallIcons = new IntPtr[iconCount];
                 uint num = WindowsAPI.ExtractIconEx(sys, 0, smallIcons, largeIcons, iconCount);
@@ -512,7 +511,7 @@ namespace BrowseWave
             {
                 return;
             }
-            ignoreUpdete++;
+            ignoreUpdate++;
 
             int divNum = (this.rec.ChannelCount - 1) / this.plotChannelCount + 1;
             for (int i = 0; i < divNum; i++)
@@ -540,7 +539,7 @@ namespace BrowseWave
             this.toolStripComboBoxChan.SelectedIndex = this.plotStartChannel / this.plotChannelCount;
             this.toolStripComboBoxChan.Enabled = divNum > 1;
 
-            ignoreUpdete--;
+            ignoreUpdate--;
         }
 
         private void InitDatabase()
@@ -575,11 +574,11 @@ namespace BrowseWave
                 this.toolStripComboBoxFilter.Items.Add(item);
             }
             this.UpdateDropDownWidth(this.toolStripComboBoxFilter);
-            ignoreUpdete++;
+            ignoreUpdate++;
             this.toolStripCheckBoxFilter.Checked = this.opts.UsesFileFilter;
             this.toolStripComboBoxFilter.Enabled = this.opts.UsesFileFilter;
             this.toolStripComboBoxFilter.Text = this.opts.FileFilter;
-            ignoreUpdete--;
+            ignoreUpdate--;
         }
 
         private void InitGraphSetting()
@@ -1002,8 +1001,8 @@ namespace BrowseWave
             {
                 return;
             }
-            int dia;
-            if (!Int32.TryParse(this.rec.StationDetail.Azimuth, out dia))
+            int azimuth;
+            if (!Int32.TryParse(this.rec.StationDetail.Azimuth, out azimuth))
             {
                 return;
             }
@@ -1014,7 +1013,7 @@ namespace BrowseWave
                 case Record.FileTypes.WinKgc:
                 case Record.FileTypes.Win32:
                     string[] sensors = this.rec.StationDetail.SensorPlaces.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                    int dir = (dia + 90) % 360;
+                    int dir = (azimuth + 90) % 360;
                     int place = 0;
                     for (int i = 0; i < this.rec.ChannelCount; i++)
                     {
@@ -1025,7 +1024,7 @@ namespace BrowseWave
                         switch (i % 3)
                         {
                             case 0:
-                                this.rec.Channels[i].Label = dia.ToString("000") + "-" + sensors[place];
+                                this.rec.Channels[i].Label = azimuth.ToString("000") + "-" + sensors[place];
                                 break;
                             case 1:
                                 this.rec.Channels[i].Label = dir.ToString("000") + "-" + sensors[place];
@@ -1401,8 +1400,7 @@ namespace BrowseWave
                 for (int i = 1; i < indices.Length; i++)
                 {
                     node.Expand();
-                    int ind = int.Parse(indices[i]);
-                    node = node.Nodes[ind];
+                    node = node.Nodes[int.Parse(indices[i])];
                 }
                 if (((ShellItem)node.Tag).Path == Properties.Settings.Default.LastFolder)
                 {
@@ -1469,7 +1467,7 @@ namespace BrowseWave
             }
             Properties.Settings.Default.ColumnWidths = sc;
             ToolStripManager.SaveSettings(this);
-            Properties.Settings.Default.NodeIndecs = string.Join("-", this.nodeIndecs);
+            Properties.Settings.Default.NodeIndecs = string.Join("-", this.nodeIndices);
             Properties.Settings.Default.LastFolder = this.currentFolder;
             Properties.Settings.Default.Save();
         }
@@ -1493,26 +1491,26 @@ namespace BrowseWave
             if (ax.MajorTick <= 0.0)
             {
                 
-                double stepToMillimiter = (axis.Max - axis.Min) / width;
-                if (stepToMillimiter < 0.2)
+                double secondsPerMillimeter = (axis.Max - axis.Min) / width;
+                if (secondsPerMillimeter < 0.2)
                 {
                     // sec
                     axis.MajorTick = 1.0;
                     axis.MinorTick = 0.1;
                 }
-                else if (stepToMillimiter < 1.0)
+                else if (secondsPerMillimeter < 1.0)
                 {
                     // 10 sec
                     axis.MajorTick = 10.0;
                     axis.MinorTick = 1.0;
                 }
-                else if (stepToMillimiter < 2.0)
+                else if (secondsPerMillimeter < 2.0)
                 {
                     // 20 sec
                     axis.MajorTick = 20.0;
                     axis.MinorTick = 5.0;
                 }
-                else if (stepToMillimiter < 5.0)
+                else if (secondsPerMillimeter < 5.0)
                 {
                     // 50 sec
                     axis.MajorTick = 50.0;
@@ -1584,8 +1582,7 @@ namespace BrowseWave
 
         private void ShowWave()
         {
-            Bitmap pic = new Bitmap(this.pictureBox.Size.Width, this.pictureBox.Size.Height);
-            this.pictureBox.Image = pic;
+            this.pictureBox.Image = new Bitmap(this.pictureBox.Size.Width, this.pictureBox.Size.Height);
             using (Graphics g = Graphics.FromImage(this.pictureBox.Image))
             {
                 g.Clear(Color.White);
@@ -1638,7 +1635,7 @@ namespace BrowseWave
         {
             this.opts.UsesFileFilter = this.toolStripCheckBoxFilter.Checked;
             this.toolStripComboBoxFilter.Enabled = this.opts.UsesFileFilter;
-            if (this.ignoreUpdete == 0)
+            if (this.ignoreUpdate == 0)
             {
                 this.RefreshListView();
             }
@@ -1647,7 +1644,7 @@ namespace BrowseWave
         private void ToolStripComboBoxChan_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.plotStartChannel = this.toolStripComboBoxChan.SelectedIndex * this.plotChannelCount;
-            if (this.ignoreUpdete > 0)
+            if (this.ignoreUpdate > 0)
             {
                 return;
             }
@@ -1665,7 +1662,7 @@ namespace BrowseWave
         private void ToolStripComboBoxFilter_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.opts.FileFilter = this.toolStripComboBoxFilter.Text;
-            if (this.ignoreUpdete == 0)
+            if (this.ignoreUpdate == 0)
             {
                 this.RefreshListView();
             }
@@ -1687,7 +1684,7 @@ namespace BrowseWave
                 }
                 this.InitFilterControls();
             }
-            if (this.ignoreUpdete == 0)
+            if (this.ignoreUpdate == 0)
             {
                 RefreshListView();
             }
@@ -1807,7 +1804,7 @@ namespace BrowseWave
             }
         }
 
-        private void ToolStripMenuItemNext3_Click(object sender, EventArgs e)
+        private void ToolStripMenuItemNext_Click(object sender, EventArgs e)
         {
             this.plotStartChannel += this.plotChannelCount;
             if (this.plotStartChannel >= this.rec.ChannelCount)
@@ -1858,7 +1855,7 @@ namespace BrowseWave
             }
         }
 
-        private void ToolStripMenuItemPrev3_Click(object sender, EventArgs e)
+        private void ToolStripMenuItemPrev_Click(object sender, EventArgs e)
         {
             this.plotStartChannel -= this.plotChannelCount;
             if (this.plotStartChannel < 0)
@@ -1977,7 +1974,7 @@ namespace BrowseWave
                 double maxWidth = cb.Width;
                 foreach (object element in cb.Items)
                 {
-                    maxWidth = Math.Max(maxWidth, (double)g.MeasureString(element.ToString(), cb.Font).Width);
+                    maxWidth = Math.Max(maxWidth, g.MeasureString(element.ToString(), cb.Font).Width);
                 }
                 int maxInt = (int)maxWidth;
                 if (maxInt > Screen.GetWorkingArea(this).Width)
