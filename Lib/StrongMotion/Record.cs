@@ -1258,8 +1258,8 @@ namespace StrongMotion
 
             for (int ch = 0; ch < ChannelCount; ch++)
             {
-                string ccc = chl[ch % 3] + (ch / 3 + 1).ToString();
-                fileX = directory + fn + ccc + extension;
+                string label = chl[ch % 3] + (ch / 3 + 1).ToString();
+                fileX = directory + fn + label + extension;
                 if (File.Exists(fileX))
                 {
                     string[] lines = File.ReadAllLines(fileX, Encoding.ASCII);
@@ -1283,7 +1283,7 @@ namespace StrongMotion
                     }
                     ChannelInfo channel = new ChannelInfo()
                     {
-                       Label = ccc,
+                       Label = label,
                        Unit = "cm/s²",
                        Calib = 0.0,
                        Offset = 0.0
