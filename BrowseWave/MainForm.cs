@@ -1528,6 +1528,10 @@ namespace BrowseWave
 
         private void ShiftTimeAxis(int direction)
         {
+            if (this.rec == null || !this.rec.HasData)
+            {
+                return;
+            }
             if (direction > 0)
             {
                 int newStart = this.plotStartTime + (this.plotTimeLength > 1 ? this.plotTimeLength / 2 : 1);

@@ -166,6 +166,17 @@ namespace Tests
         }
 
         [Fact]
+        public void SpaceAndBackspaceWithNoRecordOpenAreIgnored()
+        {
+            using (MainForm form = ShowInFolder(Path.Combine(this.dir, "records")))
+            {
+                ListView list = Field<ListView>(form, "listViewFiles");
+                Call(form, "MainForm_KeyDown", list, new KeyEventArgs(Keys.Space));
+                Call(form, "MainForm_KeyDown", list, new KeyEventArgs(Keys.Back));
+            }
+        }
+
+        [Fact]
         public void OpenFileAppliesTheOptions()
         {
             string path = WriteAc(Path.Combine(this.dir, "records", "TEST.ac"), 3, 1000);
