@@ -193,7 +193,7 @@ namespace BrowseWave
         {
             g.PageUnit = GraphicsUnit.Millimeter;
             float width = pictureBox.Size.Width * 25.4f / dpiX;
-            float height = pictureBox.Size.Height * 25.4f / dpiX;
+            float height = pictureBox.Size.Height * 25.4f / dpiY;
             this.graphWidth = width - this.marginLeft - this.marginRight;
             this.areaWidth = this.graphWidth;
             this.areaHeight = height - this.marginTop - this.marginBottom;
@@ -439,6 +439,7 @@ namespace BrowseWave
             if (shItem != null && shItem.IsFolder)
             {
                 List<ShellItem> listItems;
+                this.listViewFiles.Items.Clear();
                 try
                 {
                     listItems = shItem.GetSubItems(false);
@@ -448,12 +449,12 @@ namespace BrowseWave
                     MessageBox.Show(fex.Message);
                     return;
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MessageBox.Show(ex.Message, Properties.Resources.MsgBoxTitleError, MessageBoxButtons.OK);
                     return;
                 }
                 listItems.Sort((x, y) => x.FileName.CompareTo(y.FileName));
-                this.listViewFiles.Items.Clear();
                 this.Cursor = Cursors.WaitCursor;
                 try
                 {

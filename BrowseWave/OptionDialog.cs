@@ -307,6 +307,7 @@ namespace BrowseWave
                     MessageBoxIcon.Exclamation);
                 e.Cancel = true;
                 ((TextBox)sender).SelectAll();
+                return;
             }
 
             opts.Multipliers = values;
@@ -331,6 +332,7 @@ namespace BrowseWave
                     MessageBoxIcon.Exclamation);
                 e.Cancel = true;
                 ((TextBox)sender).SelectAll();
+                return;
             }
 
             opts.TurnDownChannels = values;

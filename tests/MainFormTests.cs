@@ -103,6 +103,25 @@ namespace Tests
             return list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
         }
 
+        // Runs the action, closing each message box as soon as it shows; gives the number closed
+        internal static int ClosingMessageBoxes(Form owner, Action action)
+        {
+            int shown = 0;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != owner).ToArray())
+                {
+                    shown++;
+                    f.Close();
+                }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+            return shown;
+        }
+
         [Fact]
         public void OpeningAnAcFileFromTheFolderTreeDrawsItsChannelsAndFillsTheStatus()
         {
@@ -311,6 +330,25 @@ namespace Tests
                 timer.Stop();
                 Assert.True(shown);
                 Assert.Equal(Cursors.Default, form.Cursor);
+            }
+        }
+
+        [Fact]
+        public void AFolderThatCannotBeListedIsReportedAndLeavesTheFileListEmpty()
+        {
+            string folder = Path.Combine(this.dir, "records");
+            Directory.CreateDirectory(Path.Combine(folder, "a"));
+            Directory.CreateDirectory(Path.Combine(folder, "gone"));
+            WriteAc(Path.Combine(folder, "a", "TEST.ac"), 1, 10);
+            using (MainForm form = ShowInFolder(Path.Combine(folder, "a")))
+            {
+                ListView list = Field<ListView>(form, "listViewFiles");
+                Assert.Equal(new[] { "TEST.ac" }, Names(list));
+                TreeView tree = Field<TreeView>(form, "explorerTreeView");
+                TreeNode gone = tree.SelectedNode.Parent.Nodes.Cast<TreeNode>().Single(n => n.Text == "gone");
+                Directory.Delete(Path.Combine(folder, "gone"));
+                Assert.Equal(1, ClosingMessageBoxes(form, () => tree.SelectedNode = gone));
+                Assert.Empty(list.Items);
             }
         }
 

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using BrowseWave;
 using Xunit;
 
@@ -46,6 +49,25 @@ namespace Tests
             Assert.Equal(opts.Multipliers, back.Multipliers);
             Assert.Equal(opts.TurnDownChannels, back.TurnDownChannels);
             Assert.Equal("TKY", back.StationCode);
+        }
+
+        [Fact]
+        public void ListsWithAnEntryThatIsNotANumberAreWarnedOnceAndLeaveTheOptionsAsTheyWere()
+        {
+            using (OptionDialog dlg = new OptionDialog { Options = new Options { Multipliers = new double[] { 1, -1 }, TurnDownChannels = new int[] { 2 } } })
+            {
+                foreach (string name in new[] { "Multiply", "TurnDown" })
+                {
+                    TextBox box = (TextBox)dlg.Controls["textBox" + name];
+                    box.Text = "3, x, 0.5, y";
+                    CancelEventArgs e = new CancelEventArgs();
+                    MethodInfo validating = typeof(OptionDialog).GetMethod("TextBox" + name + "_Validating", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Assert.Equal(1, MainFormTests.ClosingMessageBoxes(dlg, () => validating.Invoke(dlg, new object[] { box, e })));
+                    Assert.True(e.Cancel);
+                }
+                Assert.Equal(new double[] { 1, -1 }, dlg.Options.Multipliers);
+                Assert.Equal(new int[] { 2 }, dlg.Options.TurnDownChannels);
+            }
         }
 
         [Theory]
