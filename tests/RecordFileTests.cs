@@ -21,7 +21,8 @@ namespace Tests
                 var rec = new Record();
                 rec.ReadDataFile(filename);
                 Assert.Equal(1, rec.ChannelCount);
-                Assert.Equal(new[] { 1.5, -2.5, 3.0, 0.0 }, rec.DataList["Acc"][0].Take(4));
+                Assert.Equal(3, rec.StepCount);
+                Assert.Equal(new[] { 1.5, -2.5, 3.0 }, rec.DataList["Acc"][0]);
             }
             finally
             {
@@ -138,6 +139,34 @@ namespace Tests
         }
 
         [Fact]
+        public void ReadDataFile_CosmosChannelWithoutAFormatInParenthesesReadsEightValuesOfTenColumns()
+        {
+            double[] ints = new double[100];
+            ints[39] = 2024; ints[41] = 1; ints[42] = 2; ints[43] = 3; ints[44] = 4; ints[45] = 5;
+            double[] reals = new double[100];
+            reals[61] = 10; reals[62] = 0.5;
+            string text = "CORRECTED ACCELERATION\n---\n---\n---\n" + "".PadRight(28) + "ST01".PadRight(12) + "Test site\n---\n---\n---\n"
+                + "".PadRight(12) + "NS      \n---\n---\n---\n---\n---\n" + Fields(8, 10, ints) + "---\n" + Fields(13, 6, reals) + "---\n"
+                + "    50 acceleration pts, units=cm/sec2\n" + Fields(10, 8, Enumerable.Range(1, 50).Select(i => (double)i).ToArray())
+                + "End-of-data for Chan  1 acceleration\n";
+            Record rec = Read(".v2c", text);
+            Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), rec.StartTime);
+            Assert.Equal(new[] { "NS" }, rec.ChannelLabels.ToArray());
+            Assert.Equal(16.0, rec.DataList["Acc"][0][15]);
+        }
+
+        [Fact]
+        public void ReadDataFile_JmaAccFileIsRecordedAsJmaAcc()
+        {
+            string text = "SITE CODE= 47662TOKYO\nLAT.= 35.69\nLON.= 139.75\nSAMPLING RATE= 100Hz\nUNIT = gal\nINITIAL TIME = 2024 01 02 03 04 05\nNS,EW,UD\n"
+                + string.Concat(Enumerable.Range(0, 10).Select(i => string.Format("{0},{1},{2}\n", i, -i, 2 * i)));
+            Record rec = Read(".txt", text);
+            Assert.Equal(Record.FileTypes.JmaAcc, rec.FileType);
+            Assert.Equal("47662", rec.Station.Code);
+            Assert.Equal(-9.0, rec.DataList["Acc"][1][9]);
+        }
+
+        [Fact]
         public void ReadDataFile_ImvCsvStartingWithinASecondBeginsAtTheNextWholeSecond()
         {
             var sb = new StringBuilder("Num_of_Ch,3\nDataPointCount,200\nSamplingFreq,100Hz\nStartTime,2024/01/31,12:30:00.30\n");
@@ -151,7 +180,8 @@ namespace Tests
         }
     }
 
-    public class KnetTests
+    // records read from a set of files: K-NET/KiK-net components, ACF channels, JMA continuation files
+    public class FileSetTests
     {
         // one K-NET channel file: the 17-line header, then 8 counts a line
         private static void WriteKnetFile(string path, string dir, int[] counts)
@@ -216,6 +246,58 @@ namespace Tests
                 Assert.Equal(1000 * factor, rec.DataList["Acc"][0][0], 9);
                 Assert.Equal(2099 * factor, rec.DataList["Acc"][1][99], 9);
                 Assert.Equal(3050 * factor, rec.DataList["Acc"][2][50], 9);
+
+                // without the EW file, the UD channel follows NS
+                File.Delete(Path.Combine(folder, "FKS0112102132308.EW"));
+                rec = new Record();
+                rec.ReadDataFile(filename);
+                Assert.Equal(2, rec.ChannelCount);
+                Assert.Equal(new[] { "NS", "UD" }, rec.ChannelLabels.ToArray());
+                Assert.Equal(3050 * factor, rec.DataList["Acc"][1][50], 9);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ReadDataFile_AcfFileWithoutItsFirstChannelFilesIsRefused()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "acf" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string filename = Path.Combine(folder, "st01_240102_0304_Y1.acf");
+                File.WriteAllText(filename, "acf\n");
+                Exception ex = Assert.ThrowsAny<Exception>(() => new Record().ReadDataFile(filename));
+                Assert.Contains("channel files cannot be found", ex.Message);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void ReadDataFile_JmaHexFileOf1995ReadsItsContinuationFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "jmahex" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                // per second: date at columns 8-19, then per channel the digit count, the first value and 99 one-digit differences
+                foreach (string minute in new[] { "30", "31" })
+                {
+                    string channel = "    0   " + (minute == "30" ? 256 : 512).ToString("X8") + new string('0', 100);
+                    string line = "01/61000" + "95100112" + minute + "00" + channel + channel + channel;
+                    File.WriteAllLines(Path.Combine(folder, "5A0112" + minute + ".TKY"), Enumerable.Repeat(line, 152));
+                }
+                var rec = new Record();
+                rec.ReadDataFile(Path.Combine(folder, "5A011230.TKY"));
+                Assert.Equal(new DateTime(1995, 10, 1, 12, 30, 0), rec.StartTime);
+                Assert.Equal(12000, rec.StepCount);
+                Assert.Equal(512 * 0.00039062507450582015, rec.DataList["Acc"][0][6000], 9);
             }
             finally
             {

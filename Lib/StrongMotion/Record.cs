@@ -551,7 +551,7 @@ namespace StrongMotion
             day = dt.Day;
             hour = dt.Hour;
             minute = dt.Minute;
-            fn = (year < 2000) ? (year - 1900).ToString() : ((char)(year - 2000 + 'A')).ToString();
+            fn = (year < 2000) ? (year - 1990).ToString() : ((char)(year - 2000 + 'A')).ToString();
             fn += (month < 10) ? month.ToString() : ((char)(month - 10 + 'A')).ToString();
             fn += day.ToString("00") + hour.ToString("00") + minute.ToString("00");
             fn = Path.Combine(Path.GetDirectoryName(filename), fn + Path.GetExtension(filename));
@@ -1250,7 +1250,7 @@ namespace StrongMotion
                 fnum++;
                 fileX = directory + fn + "X" + fnum.ToString() + extension;
             } while (File.Exists(fileX));
-            if (fnum == 0)
+            if (fnum == 1)
             {
                 throw new Exception("ReadAcfFile: channel files cannot be found.");
             }
@@ -1398,7 +1398,7 @@ namespace StrongMotion
                     {
                         for (int k = 0; k < 8; k++)
                         {
-                            DataList["Acc"][i][index] = double.Parse(lines[j].Substring(k * 9, 9)) * factor;
+                            DataList["Acc"][ChannelCount - 1][index] = double.Parse(lines[j].Substring(k * 9, 9)) * factor;
                             if (++index == StepCount) { break; }
                         }
                     }
@@ -1548,7 +1548,11 @@ namespace StrongMotion
 
             ChannelCount = FileOption.ChannelCount;
             SampleFreq = FileOption.SampleFreq;
-            StepCount = FileOption.StepCount;
+            StepCount = nst;
+            for (int ch = 0; ch < ChannelCount; ch++)
+            {
+                DataList["Acc"][ch] = DataList["Acc"][ch].Take(nst).ToArray();
+            }
             if (FileOption.FileType == Record.FileTypes.Csv)
             {
                 FileType = Record.FileTypes.Csv;
@@ -1652,7 +1656,7 @@ namespace StrongMotion
                 int nnc;
                 int i1 = lines[ip].LastIndexOf('(') + 1;
                 int nn;
-                if (i1 >= 0)
+                if (i1 > 0)
                 {
                     int i2 = lines[ip].LastIndexOf('f');
                     int i3 = lines[ip].LastIndexOf('.');
@@ -1972,7 +1976,7 @@ namespace StrongMotion
                 int nnc;
                 int i1 = lines[ip].LastIndexOf('(') + 1;
                 int nn;
-                if (i1 >= 0)
+                if (i1 > 0)
                 {
                     int i2 = lines[ip].LastIndexOf('f');
                     int i3 = lines[ip].LastIndexOf('.');
@@ -2019,6 +2023,7 @@ namespace StrongMotion
                 GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
                 DBL_FHEADER header = (DBL_FHEADER)Marshal.PtrToStructure(
                    handle.AddrOfPinnedObject(), typeof(DBL_FHEADER));
+                handle.Free();
                 string format = ByteToString(bytes, 0, 2);
                 string[] machine_station = ByteToString(bytes, 2, 12).Split(' ');
                 Instrument = machine_station[0];
@@ -2048,6 +2053,7 @@ namespace StrongMotion
                     handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
                     DBL_CHEADER chead = (DBL_CHEADER)Marshal.PtrToStructure(
                        handle.AddrOfPinnedObject(), typeof(DBL_CHEADER));
+                    handle.Free();
                     //  untreated : Digit, Zero, Max, Min, Gain
                     channel.Label = ByteToString(bytes, 0, 32);
                     channel.Unit = ByteToString(bytes, 32, 8);
@@ -2818,7 +2824,7 @@ namespace StrongMotion
                 if (++index == StepCount) { break; }
             }
 
-            FileType = Record.FileTypes.JmaCsv;
+            FileType = Record.FileTypes.JmaAcc;
             HasData = true;
         }
 

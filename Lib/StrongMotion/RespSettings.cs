@@ -62,7 +62,7 @@ namespace StrongMotion
             VeDampingRatio = rset.VeDampingRatio;
             IsMultiDamping = rset.IsMultiDamping;
             MultiDampingChannel = rset.MultiDampingChannel;
-            MultiDampingRatios = rset.MultiDampingRatios;
+            MultiDampingRatios = (double[])rset.MultiDampingRatios?.Clone();
         }
 
     }
