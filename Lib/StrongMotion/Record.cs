@@ -1549,10 +1549,7 @@ namespace StrongMotion
             ChannelCount = FileOption.ChannelCount;
             SampleFreq = FileOption.SampleFreq;
             StepCount = nst;
-            for (int ch = 0; ch < ChannelCount; ch++)
-            {
-                DataList["Acc"][ch] = DataList["Acc"][ch].Take(nst).ToArray();
-            }
+            DataList["Acc"] = ResizeDataList(DataList["Acc"], nst);
             if (FileOption.FileType == Record.FileTypes.Csv)
             {
                 FileType = Record.FileTypes.Csv;
