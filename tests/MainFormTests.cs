@@ -314,21 +314,8 @@ namespace Tests
                 Assert.Equal(new[] { "TEST.ac" }, Names(list));
 
                 // the error message box is closed as soon as it shows
-                bool shown = false;
-                Timer timer = new Timer { Interval = 100 };
-                timer.Tick += (sender, e) =>
-                {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != form).ToArray())
-                    {
-                        shown = true;
-                        f.Close();
-                    }
-                };
-                timer.Start();
                 combo.Text = "[";
-                Call(form, "ToolStripComboBoxFilter_KeyDown", combo, new KeyEventArgs(Keys.Return));
-                timer.Stop();
-                Assert.True(shown);
+                Assert.True(ClosingMessageBoxes(form, () => Call(form, "ToolStripComboBoxFilter_KeyDown", combo, new KeyEventArgs(Keys.Return))) > 0);
                 Assert.Equal(Cursors.Default, form.Cursor);
             }
         }
