@@ -262,7 +262,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ReadDataFile_AcfFileWithoutItsFirstChannelFilesIsRefused()
+        public void ReadDataFile_AcfSetReadsTheChannelFilesThatExistAndNeedsItsFirst()
         {
             string folder = Path.Combine(Path.GetTempPath(), "acf" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -272,6 +272,19 @@ namespace Tests
                 File.WriteAllText(filename, "acf\n");
                 Exception ex = Assert.ThrowsAny<Exception>(() => new Record().ReadDataFile(filename));
                 Assert.Contains("channel files cannot be found", ex.Message);
+
+                // with X1 and Z1 but no Y1, the Z1 channel follows X1
+                File.Delete(filename);
+                foreach (string label in new[] { "X1", "Z1" })
+                {
+                    File.WriteAllLines(Path.Combine(folder, "st01_240102_0304_" + label + ".acf"), new[] { "", "", "", "0.01", "", "3", "", "",
+                        (label == "X1" ? 1.5 : 7.5).ToString("0.000000E+00").PadLeft(12) + "      -2.000        3.25" });
+                }
+                var rec = new Record();
+                rec.ReadDataFile(Path.Combine(folder, "st01_240102_0304_X1.acf"));
+                Assert.Equal(2, rec.ChannelCount);
+                Assert.Equal(new[] { "X1", "Z1" }, rec.ChannelLabels.ToArray());
+                Assert.Equal(new[] { 7.5, -2.0, 3.25 }, rec.DataList["Acc"][1]);
             }
             finally
             {

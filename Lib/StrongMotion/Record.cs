@@ -1277,7 +1277,7 @@ namespace StrongMotion
                     {
                         for (int k = 0; k < 5; k++)
                         {
-                            DataList["Acc"][ch][istep] = double.Parse(lines[j].Substring(k * 12, 12));
+                            DataList["Acc"][DataList["Acc"].Count - 1][istep] = double.Parse(lines[j].Substring(k * 12, 12));
                             if (++istep == StepCount) { break; }
                         }
                     }
@@ -1291,6 +1291,7 @@ namespace StrongMotion
                     Channels.Add(channel);
                 }
             }
+            ChannelCount = DataList["Acc"].Count;
             FileType = Record.FileTypes.Acf;
             HasData = true;
         }
