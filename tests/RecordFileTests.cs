@@ -181,8 +181,20 @@ namespace Tests
     }
 
     // records read from a set of files: K-NET/KiK-net components, ACF channels, JMA continuation files
-    public class FileSetTests
+    public class FileSetTests : IDisposable
     {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "fileset_" + Guid.NewGuid().ToString("N"));
+
+        public FileSetTests()
+        {
+            Directory.CreateDirectory(this.folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(this.folder, true);
+        }
+
         // one K-NET channel file: the 17-line header, then 8 counts a line
         private static void WriteKnetFile(string path, string dir, int[] counts)
         {
@@ -218,104 +230,77 @@ namespace Tests
         [Fact]
         public void ReadDataFile_ReadsKnetSetOfThreeFilesAsOneRecord()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "knet" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            try
+            string[] exts = { "NS", "EW", "UD" };
+            for (int ch = 0; ch < 3; ch++)
             {
-                string[] exts = { "NS", "EW", "UD" };
-                for (int ch = 0; ch < 3; ch++)
+                int[] counts = new int[100];
+                for (int i = 0; i < counts.Length; i++)
                 {
-                    int[] counts = new int[100];
-                    for (int i = 0; i < counts.Length; i++)
-                    {
-                        counts[i] = (ch + 1) * 1000 + i;
-                    }
-                    WriteKnetFile(Path.Combine(folder, "FKS0112102132308." + exts[ch]), exts[ch], counts);
+                    counts[i] = (ch + 1) * 1000 + i;
                 }
-                string filename = Path.Combine(folder, "FKS0112102132308.NS");
-                Assert.Equal(Record.FileTypes.Knet, Record.CheckFileType(filename));
-
-                var rec = new Record();
-                rec.ReadDataFile(filename);
-
-                Assert.Equal(3, rec.ChannelCount);
-                Assert.Equal(new[] { "NS", "EW", "UD" }, rec.ChannelLabels.ToArray());
-                Assert.Equal(100, rec.StepCount);
-                Assert.Equal("FKS011", rec.Station.Code);
-                double factor = 3920.0 / 6182761.0;
-                Assert.Equal(1000 * factor, rec.DataList["Acc"][0][0], 9);
-                Assert.Equal(2099 * factor, rec.DataList["Acc"][1][99], 9);
-                Assert.Equal(3050 * factor, rec.DataList["Acc"][2][50], 9);
-
-                // without the EW file, the UD channel follows NS
-                File.Delete(Path.Combine(folder, "FKS0112102132308.EW"));
-                rec = new Record();
-                rec.ReadDataFile(filename);
-                Assert.Equal(2, rec.ChannelCount);
-                Assert.Equal(new[] { "NS", "UD" }, rec.ChannelLabels.ToArray());
-                Assert.Equal(3050 * factor, rec.DataList["Acc"][1][50], 9);
+                WriteKnetFile(Path.Combine(this.folder, "FKS0112102132308." + exts[ch]), exts[ch], counts);
             }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            string filename = Path.Combine(this.folder, "FKS0112102132308.NS");
+            Assert.Equal(Record.FileTypes.Knet, Record.CheckFileType(filename));
+
+            var rec = new Record();
+            rec.ReadDataFile(filename);
+
+            Assert.Equal(3, rec.ChannelCount);
+            Assert.Equal(new[] { "NS", "EW", "UD" }, rec.ChannelLabels.ToArray());
+            Assert.Equal(100, rec.StepCount);
+            Assert.Equal("FKS011", rec.Station.Code);
+            double factor = 3920.0 / 6182761.0;
+            Assert.Equal(1000 * factor, rec.DataList["Acc"][0][0], 9);
+            Assert.Equal(2099 * factor, rec.DataList["Acc"][1][99], 9);
+            Assert.Equal(3050 * factor, rec.DataList["Acc"][2][50], 9);
+
+            // without the EW file, the UD channel follows NS
+            File.Delete(Path.Combine(this.folder, "FKS0112102132308.EW"));
+            rec = new Record();
+            rec.ReadDataFile(filename);
+            Assert.Equal(2, rec.ChannelCount);
+            Assert.Equal(new[] { "NS", "UD" }, rec.ChannelLabels.ToArray());
+            Assert.Equal(3050 * factor, rec.DataList["Acc"][1][50], 9);
         }
 
         [Fact]
         public void ReadDataFile_AcfSetReadsTheChannelFilesThatExistAndNeedsItsFirst()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "acf" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            try
-            {
-                string filename = Path.Combine(folder, "st01_240102_0304_Y1.acf");
-                File.WriteAllText(filename, "acf\n");
-                Exception ex = Assert.ThrowsAny<Exception>(() => new Record().ReadDataFile(filename));
-                Assert.Contains("channel files cannot be found", ex.Message);
+            string filename = Path.Combine(this.folder, "st01_240102_0304_Y1.acf");
+            File.WriteAllText(filename, "acf\n");
+            Exception ex = Assert.ThrowsAny<Exception>(() => new Record().ReadDataFile(filename));
+            Assert.Contains("channel files cannot be found", ex.Message);
 
-                // with X1 and Z1 but no Y1, the Z1 channel follows X1
-                File.Delete(filename);
-                foreach (string label in new[] { "X1", "Z1" })
-                {
-                    File.WriteAllLines(Path.Combine(folder, "st01_240102_0304_" + label + ".acf"), new[] { "", "", "", "0.01", "", "3", "", "",
-                        (label == "X1" ? 1.5 : 7.5).ToString("0.000000E+00").PadLeft(12) + "      -2.000        3.25" });
-                }
-                var rec = new Record();
-                rec.ReadDataFile(Path.Combine(folder, "st01_240102_0304_X1.acf"));
-                Assert.Equal(2, rec.ChannelCount);
-                Assert.Equal(new[] { "X1", "Z1" }, rec.ChannelLabels.ToArray());
-                Assert.Equal(new[] { 7.5, -2.0, 3.25 }, rec.DataList["Acc"][1]);
-            }
-            finally
+            // with X1 and Z1 but no Y1, the Z1 channel follows X1
+            File.Delete(filename);
+            foreach (string label in new[] { "X1", "Z1" })
             {
-                Directory.Delete(folder, true);
+                File.WriteAllLines(Path.Combine(this.folder, "st01_240102_0304_" + label + ".acf"), new[] { "", "", "", "0.01", "", "3", "", "",
+                    (label == "X1" ? 1.5 : 7.5).ToString("0.000000E+00").PadLeft(12) + "      -2.000        3.25" });
             }
+            var rec = new Record();
+            rec.ReadDataFile(Path.Combine(this.folder, "st01_240102_0304_X1.acf"));
+            Assert.Equal(2, rec.ChannelCount);
+            Assert.Equal(new[] { "X1", "Z1" }, rec.ChannelLabels.ToArray());
+            Assert.Equal(new[] { 7.5, -2.0, 3.25 }, rec.DataList["Acc"][1]);
         }
 
         [Fact]
         public void ReadDataFile_JmaHexFileOf1995ReadsItsContinuationFile()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "jmahex" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            try
+            // per second: date at columns 8-19, then per channel the digit count, the first value and 99 one-digit differences
+            foreach (string minute in new[] { "30", "31" })
             {
-                // per second: date at columns 8-19, then per channel the digit count, the first value and 99 one-digit differences
-                foreach (string minute in new[] { "30", "31" })
-                {
-                    string channel = "    0   " + (minute == "30" ? 256 : 512).ToString("X8") + new string('0', 100);
-                    string line = "01/61000" + "95100112" + minute + "00" + channel + channel + channel;
-                    File.WriteAllLines(Path.Combine(folder, "5A0112" + minute + ".TKY"), Enumerable.Repeat(line, 152));
-                }
-                var rec = new Record();
-                rec.ReadDataFile(Path.Combine(folder, "5A011230.TKY"));
-                Assert.Equal(new DateTime(1995, 10, 1, 12, 30, 0), rec.StartTime);
-                Assert.Equal(12000, rec.StepCount);
-                Assert.Equal(512 * 0.00039062507450582015, rec.DataList["Acc"][0][6000], 9);
+                string channel = "    0   " + (minute == "30" ? 256 : 512).ToString("X8") + new string('0', 100);
+                string line = "01/61000" + "95100112" + minute + "00" + channel + channel + channel;
+                File.WriteAllLines(Path.Combine(this.folder, "5A0112" + minute + ".TKY"), Enumerable.Repeat(line, 152));
             }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            var rec = new Record();
+            rec.ReadDataFile(Path.Combine(this.folder, "5A011230.TKY"));
+            Assert.Equal(new DateTime(1995, 10, 1, 12, 30, 0), rec.StartTime);
+            Assert.Equal(12000, rec.StepCount);
+            Assert.Equal(512 * 0.00039062507450582015, rec.DataList["Acc"][0][6000], 9);
         }
     }
 }
